@@ -1,0 +1,40 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Runs in the editor as well, so tiles update while editing.
+/// </summary>
+[ExecuteInEditMode]
+[RequireComponent(typeof(MeshRenderer))]
+public class AutoTileSetHexagon : AutoTile
+{
+    public GameObject hexagon;
+
+    protected override void UpdateDisplay()
+    {
+        string variation = string.Empty;
+        int rotation = 0;
+    }
+
+    protected override void GetNeighbours()
+    {
+        // Six gates are allocated once and cleared on every call, so old neighbour flags never
+        // carry over.
+        if (gates == null)
+        {
+            gates = new bool[6];
+        }
+
+        for (int i = 0; i < 6; i++)
+        {
+            gates[i] = false;
+        }
+
+        float Xpos = transform.position.x;
+        float Ypos = transform.position.y;
+        float Zpos = transform.position.z;
+        float scale = transform.lossyScale.x;
+        List<GameObject> contacts = new List<GameObject>();
+    }
+
+}
