@@ -561,7 +561,7 @@ public class BotController : MonoBehaviour {
 		if (!canMoveInWater) {
 			if (col.tag != "Player" && HealthCurrent > 0) {
 				if (col.tag == "botBorder" && Type != BotType.Fish) {
-					uwtmr = 0;
+					uwtmr = Time.deltaTime;
 				}
 			}
 		}

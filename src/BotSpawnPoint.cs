@@ -53,8 +53,9 @@ public class BotSpawnPoint : MonoBehaviour
 		pltr = GameController.Instance.pltr;
 		wtrtr = GameController.Instance.wttr;
 		currentBots = new List<GameObject>();
-		// allBots is static, so every spawn point's Start clears the list shared by all points.
-		allBots = new List<GameObject>();
+		// allBots is static and shared by all points, so only the first Start makes it.
+		if (allBots == null)
+			allBots = new List<GameObject>();
 
 		if (botLists.Count == 0){
 			// With no lists, a large timer keeps spawning off, and CreateBot returns early because
@@ -94,6 +95,19 @@ public class BotSpawnPoint : MonoBehaviour
 
 	void Update()
 	{
+		// Every list timer one spawn is tried, by the day time, the scene's bot limit and the chance.
+		spawnTimer -= Time.deltaTime;
+		if (spawnTimer <= 0)
+		{
+			BotList botlist = GetCurrentBotList();
+			if (botlist != null)
+			{
+				lastTimer = botlist.timer;
+				if (CanSpawn() && allBots.Count < botlist.maxBotsInScene && Random.Range(0, 100) < botlist.randomInstancePercent)
+					CreateBot(botlist);
+			}
+			spawnTimer = lastTimer;
+		}
 	}
 
 	public void CreateBot()
@@ -129,10 +143,10 @@ public class BotSpawnPoint : MonoBehaviour
 	{
 		var playerData = GameController.Instance.playerData;
 		
-		// The loop always returns the first list, so the player level and the other lists are
-		// never looked at.
+		// The list whose player levels hold the player's level.
 		for (int i  = 0; i < botLists.Count; i++) {
-			return botLists[i];
+			if (botLists[i].minPlayerLevel <= playerData.level && playerData.level <= botLists[i].maxPlayerLevel)
+				return botLists[i];
 		}
 		
 		return null;
@@ -162,7 +176,7 @@ public class BotSpawnPoint : MonoBehaviour
 							nearestBot = distance;
 						}
 					}else{
-						bots.RemoveAt(i);
+						currentBots.RemoveAt(i--);
 					}
 				}
 				// No new bot appears while another bot of this point is within 8 units.

@@ -94,8 +94,6 @@ public class ClothController : MonoBehaviour
                     -c.Stats.AddHealth, -c.Stats.AddEnergy, -c.Stats.AddWarm, -c.Stats.WarmCoaf,
                     0, -c.Stats.BagSlotAdd);
                 LootJournal.Instance.AddText(c.Stats.itemName + " is broken", ItemsSetup.Instance.GetItemSprite(c.Stats.type));
-                // RemoveCloth does not recompute warm or cold resistance, so those keep the broken
-                // item's factor until the next WearCloth.
                 RemoveCloth(c.Stats);
                 // The shared Cloth instance is reset to 1, not to DurabilityMax, so the item is
                 // whole again the next time it is worn.
@@ -130,5 +128,6 @@ public class ClothController : MonoBehaviour
     public void RemoveCloth(ClothesStats stats)
     {
         weared.Remove(stats.slot);
+        UpdateWarmResistance();
     }
 }

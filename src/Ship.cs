@@ -122,14 +122,14 @@ public class Ship : MonoBehaviour, BotInformer
     }
 
     /// <summary>
-    /// Returns true once the ship is dead; later hits are ignored. Health is clamped to 0 only when
-    /// it goes below zero, so a hit landing exactly on 0 leaves the ship alive.
+    /// Returns true once the ship is dead; later hits are ignored. A hit that brings health to 0 or
+    /// below sinks the ship.
     /// </summary>
     public bool Hit(float value)
     {
         if (this.isDead) return this.isDead; //t.n. is dead
         this.healthCurrent -= value;
-        if (this.healthCurrent < 0)
+        if (this.healthCurrent <= 0)
         {
             this.healthCurrent = 0;
 

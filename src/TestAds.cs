@@ -30,10 +30,12 @@ public class TestAds : MonoBehaviour {
 	void OnEnable() {
 		loadingPanel.SetActive (true);
 		GBNHZinit.AddOnLoadListener (OnAdsLoad);
+		LANRIDORCloud.AddOnLoadListener (OnLoad);
 	}
 
 	void OnDisable() {
 		GBNHZinit.RemoveOnLoadListener (OnAdsLoad);
+		LANRIDORCloud.RemoveOnLoadListener (OnLoad);
 	}
 
 	void OnAdsLoad(bool ok) {

@@ -82,11 +82,11 @@ public class TreeController : MonoBehaviour
 
     void TakeLoot()
     {
-        // Skill modification runs only while skillModified is false, and this method never sets
-        // it, so it applies again on every loot.
+        // Skill modification runs only once, so refilled objects do not scale their loot again.
         if (!skillModified)
         {
             SkillController.Instance.ModifyLoot(loot, skill, true);
+            skillModified = true;
         }
 
         foreach (var l in loot)

@@ -43,8 +43,7 @@ public class VehicleAirplane : MonoBehaviour
 		
 		pltr.GetComponent<Rigidbody>                  	 ().useGravity       		= true;
 		pltr.GetComponent<FirstPersonController>		 ().m_UseHeadBob     		= true;
-		// The CharacterController is left disabled on exit as well as on entry.
-		pltr.GetComponent<CharacterController> 			 ().enabled       			= false;
+		pltr.GetComponent<CharacterController> 			 ().enabled       			= true;
 		btn.transform.localScale  							 = new Vector3(0,0,0);
 		
 		pltr.rotation = Quaternion.Euler(0f, pltr.rotation.eulerAngles.y, 0f);
@@ -79,10 +78,8 @@ public class VehicleAirplane : MonoBehaviour
 	{
 		h 							= CrossPlatformInputManager.GetAxis("Horizontal");
 		v 							= CrossPlatformInputManager.GetAxis("Vertical");
-		// acc and qe are reset to 0 every step and never read from input, so the throttle and yaw
-		// branches below never run and accc only decays.
-		acc							= 0;
-		qe							= 0;                                                                                                          
+		acc							= CrossPlatformInputManager.GetAxis("Acceleration");
+		qe							= CrossPlatformInputManager.GetAxis("QE");                                                                                                          
 		if(Physics.Raycast(wheel.position,-wheel.up,1))
 		{
 			inAir					= false;

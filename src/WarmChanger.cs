@@ -14,7 +14,7 @@ public class WarmChanger : MonoBehaviour
     {
 	    if (inArea == true)
         {
-            
+            data.ChangeWarm(warmValue * Time.deltaTime);
         }
 	}
 
