@@ -14,6 +14,8 @@ public class AutoTileSetHexagon : AutoTile
     {
         string variation = string.Empty;
         int rotation = 0;
+        GetVariation(out variation, out rotation);
+        Show(variation, rotation);
     }
 
     protected override void GetNeighbours()
@@ -35,6 +37,18 @@ public class AutoTileSetHexagon : AutoTile
         float Zpos = transform.position.z;
         float scale = transform.lossyScale.x;
         List<GameObject> contacts = new List<GameObject>();
+        // Six sides, side i facing i * 60 degrees from +z toward +x.
+        foreach (AutoTileSetHexagon tile in FindObjectsOfType<AutoTileSetHexagon>())
+        {
+            if (tile != this && IsNeighbour(tile.transform.position))
+            {
+                contacts.Add(tile.gameObject);
+            }
+        }
+        foreach (GameObject contact in contacts)
+        {
+            OpenGate(contact.transform.position);
+        }
     }
 
 }

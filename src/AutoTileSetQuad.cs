@@ -9,5 +9,9 @@ public class AutoTileSetQuad : AutoTile
 {
     protected override void UpdateDisplay()
     {
+        string variation;
+        int rotation;
+        GetVariation(out variation, out rotation);
+        Show(variation, rotation);
     }
 }

@@ -1,0 +1,506 @@
+// The host's part: the game's scene, built in code from the project's classes as Unity would load
+// the scene file (fields set, then Awake). Art is blank: plain objects, colliders and empty clips.
+// No game rule lives here; the tests build their scenes with it too.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using UnityStandardAssets.Characters.FirstPerson;
+using Pathfinding;
+
+public static class Scene
+{
+	public static readonly Vector3 Start = new Vector3(200, 0, 200);
+
+	public static GameObject Obj(string name, Transform parent = null, Vector3 position = default(Vector3))
+	{
+		var go = new GameObject(name);
+		if (parent != null)
+			go.transform.SetParent(parent, false);
+		go.transform.localPosition = position;
+		return go;
+	}
+
+	// Unity's serializer sets private [SerializeField] fields; the host does it by reflection.
+	public static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	public static BoxCollider Box(GameObject go, Vector3 size, bool trigger, Vector3 center = default(Vector3))
+	{
+		var box = go.AddComponent<BoxCollider>();
+		box.size = size;
+		box.center = center;
+		box.isTrigger = trigger;
+		return box;
+	}
+
+	public static Text Label(string name, Transform parent)
+	{
+		return Obj(name, parent).AddComponent<Text>();
+	}
+
+	static Image Picture(string name, Transform parent)
+	{
+		return Obj(name, parent).AddComponent<Image>();
+	}
+
+	static AudioSource Sound(string name, Transform parent)
+	{
+		return Obj(name, parent).AddComponent<AudioSource>();
+	}
+
+	static T[] Nine<T>(Func<int, T> value)
+	{
+		var a = new T[9];
+		for (int i = 0; i < 9; i++)
+			a[i] = value(i);
+		return a;
+	}
+
+	public static void Build()
+	{
+		// Player
+		var player = Obj("FPSController", null, Start + Vector3.up);
+		player.tag = "Player";
+		player.layer = LayerMask.NameToLayer("Player");
+		var cc = player.AddComponent<CharacterController>();
+		cc.height = 2;
+		cc.radius = 0.5f;
+		var prb = player.AddComponent<Rigidbody>();
+		prb.isKinematic = true;
+		player.AddComponent<AudioSource>();
+		var fps = player.AddComponent<FirstPersonController>();
+		var pd = player.AddComponent<PlayerData>();
+		var pc = player.AddComponent<PlayerController>();
+		pc.fps = fps;
+		pc.playerData = pd;
+		var cam = Obj("Main Camera", player.transform, new Vector3(0, 0.8f, 0));
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+
+		var water = Obj("Water");
+		water.layer = LayerMask.NameToLayer("Water");
+
+		// UI
+		var gui = Obj("ScreenGameGUI");
+		var tap = Obj("ButtonTap", gui.transform).AddComponent<EventTrigger>();
+		tap.triggers.Add(new EventTrigger.Entry());
+		tap.gameObject.SetActive(false);
+		var hud = Obj("HealthBarResources", gui.transform).AddComponent<HealthBarResources>();
+		hud.bar = Obj("Bar", hud.transform);
+		hud.ind = Picture("Fill", hud.bar.transform);
+		hud.text = Label("Name", hud.bar.transform);
+		hud.eliteImage = Obj("Elite", hud.transform);
+
+		var gc = Obj("GameController").AddComponent<GameController>();
+		gc.pltr = player.transform;
+		gc.wttr = water.transform;
+		gc.playerData = pd;
+		gc.playerController = pc;
+		gc.healthBarForResources = hud;
+		gc.ScreenGameGUI = gui;
+		gc.playingPanel = Obj("PlayingPanel", gui.transform);
+		gc.inventoryPanel = Obj("InventoryPanel", gui.transform);
+		gc.inventorywindow = Obj("InventoryWindow", gc.inventoryPanel.transform);
+		gc.craftwindow = Obj("CraftWindow", gc.inventoryPanel.transform);
+		gc.ButtonAttack = Obj("ButtonAttack", gc.playingPanel.transform);
+		gc.MarketButton = Obj("MarketButton", gc.playingPanel.transform);
+		gc.exitVehicleButton = Obj("ButtonExitFromVehicle", gc.playingPanel.transform);
+		gc.jumpButton = Obj("ButtonJump", gc.playingPanel.transform);
+		gc.boardingButton = Obj("ButtonBoarding", gc.playingPanel.transform);
+		gc.boardingObject = Obj("Boarding", gc.playingPanel.transform);
+		gc.boardingPlayerAllyText = Label("Allies", gc.boardingObject.transform);
+		gc.boardingEnemiesText = Label("Enemies", gc.boardingObject.transform);
+		gc.rewardText = Label("Reward", gc.playingPanel.transform);
+		gc.inventoryPanel.SetActive(false);
+		gc.exitVehicleButton.SetActive(false);
+		gc.boardingObject.SetActive(false);
+
+		gc.levelValue = new[] { 1, 2, 3, 2, 3, 4, 3, 4, 5 };
+		gc.crewSize = Nine(i => 2 + i / 3);
+		gc.rumValue = Nine(i => 2 + i / 3);
+		gc.arsenalValue = Nine(i => 10 + 5 * (i / 3));
+		gc.powderValue = Nine(i => 5 + 5 * (i / 3));
+		gc.cannonballValue = Nine(i => 5 + 5 * (i / 3));
+		gc.shipHealth = Nine(i => 100f + 50 * (i / 3));
+		gc.shipMaterials = Nine(i => new Material(((ShipType)(i % 3)) + " " + ((ShipSize)(i / 3))));
+
+		gc.royalBots = new[] { BotPrefab("Royal sailor", BotType.Human, BotAggressiveness.Aggressive, 30, 4) };
+		gc.ritateBots = new[] { BotPrefab("Pirate", BotType.Human, BotAggressiveness.Aggressive, 30, 5) };
+		gc.deadBots = new[] { BotPrefab("Dead sailor", BotType.Human, BotAggressiveness.Aggressive, 40, 5) };
+		gc.ships = new[] { ShipPrefab(0), ShipPrefab(1), ShipPrefab(2) };
+		gc.enemyShips = new[] { EnemyShipPrefab(0), EnemyShipPrefab(1), EnemyShipPrefab(2) };
+
+		// Craft window
+		var cw = gc.craftwindow.AddComponent<CraftWindow>();
+		cw.container = Obj("Rows", cw.transform).transform;
+		var row = Engine.Prefab("IngredientRow");
+		row.AddComponent<Image>();
+		Picture("Image", row.transform);
+		Label("Text", row.transform);
+		row.AddComponent<IngredientItem>().lineImage = Picture("Line", row.transform);
+		cw.ingredientPrefab = row;
+		cw.cooldown = Obj("Cooldown", gui.transform).AddComponent<CooldownController>();
+		cw.cooldown.cooldown = Obj("Panel", cw.cooldown.transform);
+		cw.cooldown.cooldownArrow = Obj("Arrow", cw.cooldown.transform);
+		cw.cooldown.cooldownArrow.AddComponent<RectTransform>();
+		cw.cooldown.cooldown.SetActive(false);
+		cw.cooldown.cooldownArrow.SetActive(false);
+		cw.recipes = new[] {
+			new CraftingRecipe { name = "Torch", recList = RecipeList.Hands, result = ItemType.Torch, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 2 } }, needItems = new ItemType[0], craftTime = 1 },
+			new CraftingRecipe { name = "Chest", recList = RecipeList.Workbench, result = ItemType.Chest, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 5 } }, needItems = new[] { ItemType.Hammer }, craftTime = 2 },
+			new CraftingRecipe { name = "Wall", recList = RecipeList.Workbench, result = ItemType.Wall, resultCount = 2, ingredients = new[] { new CraftingIngredient { type = ItemType.Stone, count = 4 } }, needItems = new ItemType[0], LvlNeed = 2 },
+		};
+		gc.craftwindow.SetActive(false);
+
+		// Weapons
+		var wcGo = Obj("WeaponController", cam.transform);
+		var wc = wcGo.AddComponent<WeaponController>();
+		wcGo.AddComponent<WeaponsStrenght>().WC = wc;
+		gc.weaponController = wc;
+		wc.lookPoint = cam.transform;
+		wc.weaponReloadStats = Label("ReloadStats", gc.playingPanel.transform);
+		wc.weaponPercentText = Label("Percent", gc.playingPanel.transform);
+		wc.weaponDurabilityBar = Picture("Durability", gc.playingPanel.transform);
+		var blood = Engine.Prefab("Blood");
+		blood.AddComponent<DestroyMeAfter>().timer = 1;
+		wc.bloodPrefab = blood;
+		var flare = Obj("Flare", wcGo.transform);
+		flare.AddComponent<Light>().intensity = 1;
+		flare.AddComponent<MeshRenderer>().material = new Material("Flare");
+		wc.fireFlare = flare.AddComponent<WeaponFlash>();
+		var trigger = Obj("WeaponTrigger", cam.transform, new Vector3(0, 0, 1.5f));
+		Box(trigger, new Vector3(2, 3, 3), true);
+		wc.trigger = trigger.AddComponent<WeaponTrigger>();
+		var hand = Obj("Hand", wcGo.transform);
+		wc.handAnimator = hand.AddComponent<Animator>();
+		wc.gunWeaponContainer = Obj("Guns", wcGo.transform);
+
+		Weapon(wc, hand, "Fists", ItemType.Fists, typeof(UnbreakableMeleeWeapon), 5, 1);
+		Weapon(wc, hand, "Knife", ItemType.Knife, typeof(MeleeWeapon), 10, 2);
+		Weapon(wc, hand, "Axe", ItemType.Axe, typeof(MeleeWeapon), 8, 4);
+		Weapon(wc, hand, "Hammer", ItemType.Hammer, typeof(RepairHammer), 0, 5);
+		Weapon(wc, hand, "Torch", ItemType.Torch, typeof(Torch), 0, 1);
+		Weapon(wc, hand, "FishingRod", ItemType.FishingRod, typeof(FishingRod), 0, 1);
+		Weapon(wc, hand, "Rum", ItemType.Rum, typeof(Rum), 0, 1).durabilityOnUse = 50;
+		var pistol = (Firearm)Weapon(wc, wc.gunWeaponContainer, "Pistol", ItemType.Pistol, typeof(Firearm), 40, 1);
+		pistol.bulletType = ItemType.Bullet;
+		pistol.bulletsClipSize = pistol.bulletsInClip = 1;
+		pistol.blood = true;
+		var pair = (DoublePistol)Weapon(wc, wc.gunWeaponContainer, "DoublePistol", ItemType.DoublePistol, typeof(DoublePistol), 30, 1);
+		pair.bulletType = ItemType.Bullet;
+		pair.left = Pistol(pair, "Left");
+		pair.right = Pistol(pair, "Right");
+		var bow = (Bow)Weapon(wc, hand, "Bow", ItemType.Bow, typeof(Bow), 20, 1);
+		bow.arrowType = ItemType.Arrow;
+		bow.arrowPlace = Obj("ArrowPlace", bow.transform, new Vector3(0, 0, 0.5f)).transform;
+		bow.arrowPrefab = Engine.Prefab("ArrowObject");
+		Obj("Arrow", bow.arrowPrefab.transform).AddComponent<Arrow>().damage = 20;
+
+		// The scene's managers
+		var systems = Obj("Systems");
+		var items = systems.AddComponent<ItemsSetup>();
+		items.items = new[] {
+			Item(ItemType.Knife, "Knife"), Item(ItemType.Axe, "Axe"), Item(ItemType.Bullet, "Bullet"),
+			Item(ItemType.Arrow, "Arrow"), Item(ItemType.Wood, "Wood"), Item(ItemType.Stone, "Stone"),
+			Item(ItemType.Cannonball, "Cannonball"), Item(ItemType.Powder, "Powder"), Item(ItemType.Rum, "Rum"),
+			Item(ItemType.Hammer, "Hammer"), Item(ItemType.Torch, "Torch"),
+			Item(ItemType.Chest, "Chest", ChestPrefab()), Item(ItemType.Wall, "Wall", Resource("Wall", 10, new Loot { item = ItemType.Stone, minCount = 2, maxCount = 2 })),
+		};
+		items.clothes = new[] {
+			new ClothesStats { type = ItemType.Hat, itemName = "Hat", slot = Slot.head, DurabilityMax = 1, warmResistance = 0.8f, coldResistance = 0.5f, damageResistance = 0.1f, AddHealth = 10, AddWarm = 5 },
+			new ClothesStats { type = ItemType.Shirt, itemName = "Shirt", slot = Slot.body, DurabilityMax = 1, warmResistance = 0.9f, coldResistance = 0.8f, damageResistance = 0.2f, AddHealth = 20, AddEnergy = 10, BagSlotAdd = 2 },
+		};
+		systems.AddComponent<InventoryBackpack>();
+		systems.AddComponent<ClothController>().armorStats = Label("Armor", gc.playingPanel.transform);
+		systems.AddComponent<SkillController>();
+		var journal = systems.AddComponent<LootJournal>();
+		journal.text = Label("Journal", gui.transform);
+		journal.icon = Picture("JournalIcon", gui.transform);
+		systems.AddComponent<FloatedText>().text = Label("Floated", gui.transform);
+		systems.AddComponent<DayNightSurvival>();
+		var sm = systems.AddComponent<SoundManager>();
+		sm.clips = new List<AudioClip> { new AudioClip("wave"), new AudioClip("bird") };
+		systems.AddComponent<AdsCounter>();
+		var saver = systems.AddComponent<BuildSaver>();
+		saver.builds = new Build[10];
+		for (int i = 0; i < saver.builds.Length; i++)
+			saver.builds[i] = new Build();
+		Obj("A*").AddComponent<AstarPath>();
+
+		// World
+		var world = Obj("World").AddComponent<WorldController>();
+		world.water = water;
+		world.worldPart = WorldPartPrefab();
+		world.resources = new[] {
+			new WorldController.Resource { name = "Tree", p = 3, prefab = Resource("Tree", 10, new Loot { item = ItemType.Wood, minCount = 1, maxCount = 3, chance = 50 }) },
+			new WorldController.Resource { name = "Rock", p = 1, prefab = Resource("Rock", 20, new Loot { item = ItemType.Stone, minCount = 1, maxCount = 2, chance = 50 }) },
+		};
+		world.floatingResources = new WorldController.Resource[0];
+		var boar = BotPrefab("Boar", BotType.Animal, BotAggressiveness.Aggressive, 20, 3);
+		var deer = BotPrefab("Deer", BotType.Animal, BotAggressiveness.Weak, 15, 1);
+		world.islands = new[] { IslandPrefab("Island 0", boar, gc.ritateBots[0]), IslandPrefab("Island 1", deer, gc.deadBots[0]) };
+
+		// Ships
+		var ships = Obj("Ships").AddComponent<ShipsController>();
+		ships.shipStartPosition = Obj("ShipStart", null, Start).transform;
+		for (int i = 0; i < 6; i++)
+			Obj("ShipSpawnPoint " + i, null, Start + Quaternion.Euler(0, i * 60, 0) * Vector3.forward * 310).AddComponent<ShipSpawnPoint>();
+
+		var fish = BotPrefab("Fish", BotType.Fish, BotAggressiveness.Calm, 5, 0);
+		fish.GetComponent<BotController>().canMoveInWater = true;
+		SpawnPoint("Fish spawn", null, Start + new Vector3(0, -1, 90), DayTime.Always, fish);
+	}
+
+	static ItemStats Item(ItemType type, string name, GameObject prefab = null)
+	{
+		return new ItemStats { type = type, itemName = name, sprite = new Sprite(), prefab = prefab };
+	}
+
+	static Weapon Weapon(WeaponController wc, GameObject parent, string name, ItemType type, Type kind, float damage, float baseDamage)
+	{
+		var go = Obj(name, parent.transform);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<AudioSource>();
+		var w = (Weapon)go.AddComponent(kind);
+		w.itemType = type;
+		w.damage = damage;
+		w.baseDamage = baseDamage;
+		w.sounds = new[] { new AudioClip(name) };
+		wc.weapons.Add(w);
+		return w;
+	}
+
+	static SilentPistol Pistol(DoublePistol pair, string name)
+	{
+		var go = Obj(name, pair.transform);
+		go.AddComponent<MeshRenderer>();
+		var p = go.AddComponent<SilentPistol>();
+		p.itemType = pair.itemType;
+		p.dp = pair;
+		p.damage = pair.damage;
+		p.bulletType = ItemType.Bullet;
+		p.bulletsClipSize = p.bulletsInClip = 1;
+		return p;
+	}
+
+	public static GameObject Resource(string name, float health, params Loot[] loot)
+	{
+		var go = Engine.Prefab(name);
+		Box(go, new Vector3(1, 4, 1), false, new Vector3(0, 2, 0));
+		var tree = go.AddComponent<TreeController>();
+		tree.treeHealthMax = health;
+		tree.experience = 5;
+		tree.loot = new List<Loot>(loot);
+		return go;
+	}
+
+	static GameObject ChestPrefab()
+	{
+		var go = Engine.Prefab("Chest");
+		Box(go, new Vector3(1, 1, 1), false);
+		var chest = go.AddComponent<Chest>();
+		chest.loot = new List<Loot> { new Loot { item = ItemType.Wood, minCount = 1, maxCount = 4, chance = 50 } };
+		return go;
+	}
+
+	public static GameObject BotPrefab(string name, BotType type, BotAggressiveness behaviour, int health, int damage)
+	{
+		var go = Engine.Prefab(name);
+		go.tag = "Animal";
+		go.layer = LayerMask.NameToLayer("Bot");
+		var cap = go.AddComponent<CapsuleCollider>();
+		cap.height = 2;
+		cap.radius = 0.5f;
+		cap.direction = 1;
+		go.AddComponent<Rigidbody>().useGravity = false;
+		go.AddComponent<AudioSource>();
+		var bot = go.AddComponent<BotController>();
+		bot.Type = type;
+		bot.BehaviourType = behaviour;
+		bot.HealthMax = health;
+		bot.Damage = damage;
+		bot.WithAnimation = true;
+		bot.AnimationObject = Obj("Model", go.transform);
+		bot.AnimationObject.AddComponent<Animator>();
+		bot.AttackingPlace = go.transform;
+		bot.particleWhileAttack = new GameObject[0];
+		bot.soundAttack = Sound("Attack", go.transform);
+		bot.soundGetHit = Sound("GetHit", go.transform);
+		bot.soundDeath = Sound("Death", go.transform);
+		bot.canvas = Obj("Canvas", go.transform, new Vector3(0, 2.5f, 0));
+		bot.canvas.AddComponent<AutoRotate>();
+		bot.icon = bot.canvas.AddComponent<Image>();
+		var bar = bot.canvas.AddComponent<BotHealthBar>();
+		bar.barIndicatorTransform = Obj("Fill", bot.canvas.transform).transform;
+		bar.barBackTransform = Obj("Back", bot.canvas.transform).transform;
+		bar.barRenderer = bar.barIndicatorTransform.gameObject.AddComponent<MeshRenderer>();
+		bot.canvas.SetActive(false);
+		go.GetComponent<LootItem>().loot.Add(new Loot { item = type == BotType.Human ? ItemType.Bullet : ItemType.Wood, minCount = 1, maxCount = 2, chance = 50 });
+		go.AddComponent<SkillObject>().skill = Skills.Hunting;
+		return go;
+	}
+
+	static GameObject WorldPartPrefab()
+	{
+		var go = Engine.Prefab("WorldPart");
+		Box(go, new Vector3(400, 40, 400), true, new Vector3(200, 0, 200));
+		var part = go.AddComponent<WorldPart>();
+		part.points = new[] {
+			Obj("Point 0", go.transform, new Vector3(100, 0, 100)).transform, Obj("Point 1", go.transform, new Vector3(300, 0, 120)).transform,
+			Obj("Point 2", go.transform, new Vector3(120, 0, 300)).transform, Obj("Point 3", go.transform, new Vector3(290, 0, 290)).transform,
+		};
+		part.resources = new Transform[0];
+		return go;
+	}
+
+	static GameObject IslandPrefab(string name, GameObject wildlife, GameObject guard)
+	{
+		var go = Engine.Prefab(name);
+		Box(go, new Vector3(40, 2, 40), false, new Vector3(0, -1, 0));
+		var island = go.AddComponent<Island>();
+		island.points = new[] {
+			Obj("Res 0", go.transform, new Vector3(8, 0, 0)).transform, Obj("Res 1", go.transform, new Vector3(-8, 0, 4)).transform,
+			Obj("Res 2", go.transform, new Vector3(0, 0, -10)).transform,
+		};
+		island.botPoints = new[] {
+			SpawnPoint("Guards 0", go.transform, new Vector3(5, 0, 5), DayTime.Always, guard),
+			SpawnPoint("Guards 1", go.transform, new Vector3(-5, 0, -5), DayTime.Always, guard),
+			SpawnPoint("Wildlife", go.transform, new Vector3(10, 0, -5), DayTime.Day, wildlife),
+		};
+		island.closedChest = Obj("ClosedChest", go.transform, new Vector3(0, 0, 12));
+		var chest = Obj("Chest", go.transform, new Vector3(0, 0, 12)).AddComponent<Chest>();
+		chest.loot = new List<Loot> { new Loot { item = ItemType.Cannonball, minCount = 2, maxCount = 5, chance = 50 } };
+		island.chest = chest;
+		var mooring = Obj("Mooring", go.transform, new Vector3(0, 0, 30));
+		Box(mooring, new Vector3(20, 10, 20), true);
+		mooring.AddComponent<IslandTrigger>();
+		var fire = Obj("Campfire", go.transform, new Vector3(-10, 0, 10));
+		Box(fire, new Vector3(6, 4, 6), true);
+		fire.AddComponent<CampfireZone>();
+		fire.AddComponent<WarmChanger>().warmValue = 2;
+		fire.AddComponent<CraftingObject>().currentType = ItemType.Torch;
+		return go;
+	}
+
+	// A BotSpawnPoint's lists are private and serialized: the scene file sets them, here reflection does.
+	public static BotSpawnPoint SpawnPoint(string name, Transform parent, Vector3 position, DayTime day, params GameObject[] prefabs)
+	{
+		var go = Obj(name, parent, position);
+		go.AddComponent<MeshFilter>();
+		go.AddComponent<MeshRenderer>();
+		var sp = go.AddComponent<BotSpawnPoint>();
+		sp.dayTimeSpawn = day;
+		var listType = typeof(BotSpawnPoint).GetNestedType("BotList", BindingFlags.NonPublic);
+		var botType = typeof(BotSpawnPoint).GetNestedType("Bot", BindingFlags.NonPublic);
+		var bots = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(botType));
+		foreach (var prefab in prefabs)
+		{
+			var bot = Activator.CreateInstance(botType, true);
+			Set(bot, "name", prefab.name);
+			Set(bot, "prefab", prefab);
+			Set(bot, "chance", 1);
+			bots.Add(bot);
+		}
+		var list = Activator.CreateInstance(listType, true);
+		Set(list, "bots", bots);
+		Set(list, "maxPlayerLevel", 100);
+		Set(list, "timer", 5f);
+		Set(list, "maxBotsInSpawnPoint", 2);
+		var lists = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(listType));
+		lists.Add(list);
+		Set(sp, "botLists", lists);
+		return sp;
+	}
+
+	static GameObject ShipPrefab(int size)
+	{
+		float k = 1 + size * 0.5f;
+		var go = Engine.Prefab("Ship " + (ShipSize)size);
+		var rb = go.AddComponent<Rigidbody>();
+		rb.isKinematic = true;
+		rb.useGravity = false;
+		rb.drag = 1;
+		Box(go, new Vector3(6, 4, 16) * k, false, new Vector3(0, 1, 0));
+		go.AddComponent<AudioSource>();
+		var level = go.AddComponent<ShipWaterLevel>();
+		level.deepValue = 3;
+		var boat = go.GetComponent<VehicleBoat>();
+		var ship = go.AddComponent<Ship>();
+		var hull = Obj("Hull", go.transform);
+		hull.AddComponent<MeshFilter>();
+		ship.meshRenderer = hull.AddComponent<MeshRenderer>();
+		level.ship = hull.transform;
+		ship.spawnPoints = new[] { Obj("Deck 0", go.transform, new Vector3(-1, 3, 3)).transform, Obj("Deck 1", go.transform, new Vector3(1, 3, -3)).transform };
+		ship.ram = Obj("Ram", go.transform, new Vector3(0, 0, 8 * k)).AddComponent<Ram>();
+		ship.healthBar = Bar("HealthBar", go.transform);
+		ship.enemyHealthBar = Bar("EnemyHealthBar", go.transform);
+		var mastGo = Obj("Mast", go.transform, new Vector3(0, 4, 0));
+		Box(mastGo, new Vector3(1, 8, 1), false);
+		var mast = mastGo.AddComponent<Mast>();
+		mast.isNonDestroyed = true;
+		mast.addSkill = false;
+		mast.loot = new List<Loot>();
+		ship.mast = mast;
+		ship.rum = Storage("Rum", go.transform, ItemType.Rum);
+		ship.cannonballs = Storage("Cannonballs", go.transform, ItemType.Cannonball);
+		ship.powder = Storage("Powder", go.transform, ItemType.Powder);
+		ship.arsenal = Storage("Arsenal", go.transform, ItemType.Bullet);
+		ship.enemyCannons = new[] { Obj("EnemyCannon L", go.transform), Obj("EnemyCannon R", go.transform) };
+		ship.left = Obj("Left", go.transform, new Vector3(-4 * k, 2, 0)).transform;
+		ship.right = Obj("Right", go.transform, new Vector3(4 * k, 2, 0)).transform;
+		Obj("Cannon L", ship.left).AddComponent<Cannon>().transform.localRotation = Quaternion.Euler(0, -90, 0);
+		Obj("Cannon R", ship.right).AddComponent<Cannon>().transform.localRotation = Quaternion.Euler(0, 90, 0);
+		ship.clips = new[] { new AudioClip("creak") };
+		ship.crew = new List<BotController>();
+		ship.assaultTeam = new List<BotController>();
+		ship.deads = new List<BotController>();
+		boat.enterButton = Obj("EnterButton", go.transform);
+		boat.exitButton = Obj("ExitButton", go.transform);
+		boat.inVehiclePosition = Obj("Helm", go.transform, new Vector3(0, 3, -6 * k)).transform;
+		boat.outVehiclePosition = Obj("Exit", go.transform, new Vector3(0, 3, -4 * k)).transform;
+		boat.enterTheShipTrigger = Obj("EnterTheShip", go.transform);
+		boat.enterTheShipTrigger.SetActive(false);
+		var bench = Obj("Workbench", go.transform, new Vector3(0, 3, 0));
+		Box(bench, new Vector3(4, 4, 4), true);
+		var area = bench.AddComponent<CraftArea>();
+		area.recList = RecipeList.Workbench;
+		var button = bench.AddComponent<ButtonTrigger>();
+		button.orYouCanFindByName = "ButtonTap";
+		button.enterTriggerEvent = new UnityEngine.Events.UnityEvent();
+		button.exitTriggerEvent = new UnityEngine.Events.UnityEvent();
+		button.tapEvent = new UnityEngine.Events.UnityEvent();
+		button.tapEvent.AddPersistentListener(area.Activate);
+		return go;
+	}
+
+	static StatBar Bar(string name, Transform parent)
+	{
+		var bar = Obj(name, parent, new Vector3(0, 10, 0)).AddComponent<StatBar>();
+		bar.fill = Picture("Fill", bar.transform);
+		return bar;
+	}
+
+	static Storage Storage(string name, Transform parent, ItemType item)
+	{
+		var s = Obj(name, parent, new Vector3(0, 3, 5)).AddComponent<Storage>();
+		s.item = item;
+		return s;
+	}
+
+	static GameObject EnemyShipPrefab(int size)
+	{
+		var go = Engine.Prefab("EnemyShip " + (ShipSize)size);
+		go.AddComponent<AIPath>().speed = 5;
+		var es = go.AddComponent<EnemyShip>();
+		es.boardingTrigger = Obj("BoardingTrigger", go.transform);
+		Box(es.boardingTrigger, new Vector3(14, 6, 24) * (1 + size * 0.5f), true, new Vector3(0, 1, 0));
+		es.boardingTrigger.AddComponent<BoardingTrigger>();
+		return go;
+	}
+}

@@ -1,0 +1,7 @@
+public enum BotAggressiveness
+{
+    Calm,
+    Aggressive,
+    Weak,
+    Flee
+}

@@ -1,0 +1,6 @@
+public enum BotSounds
+{
+    Attack,
+    GetHit,
+    Death
+}

@@ -1,0 +1,6 @@
+public enum BotType
+{
+    Fish,
+    Animal,
+    Human
+}

@@ -1,0 +1,6 @@
+public enum DayTime
+{
+    Day,
+    Night,
+    Always
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using Pathfinding;
+
+/// <summary>
+/// Root of an enemy ship: its AIPath steers toward the player's ship, and its boardingTrigger
+/// (with a BoardingTrigger on it) boards that ship when it reaches it.
+/// </summary>
+public class EnemyShip : MonoBehaviour
+{
+    public Ship player;
+    public GameObject boardingTrigger;
+
+    public void UpdateTarget()
+    {
+        GetComponent<AIPath>().target = player.transform;
+    }
+
+    /// <summary>
+    /// Called by the boardingTrigger with the ship it reached: the player's ship is boarded by
+    /// this enemy's ship, once, as BoardingShip turns the trigger off.
+    /// </summary>
+    public void Reach(Ship ship)
+    {
+        if (ship == player && boardingTrigger.activeSelf)
+        {
+            print(name + " boards " + ship.name);
+            player.BoardingShip(GetComponentInChildren<Ship>());
+        }
+    }
+}

@@ -1,0 +1,7 @@
+public enum RecipeList
+{
+    None,
+    Hands,
+    Campfire,
+    Workbench
+}

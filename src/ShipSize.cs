@@ -1,0 +1,6 @@
+public enum ShipSize
+{
+    Small,
+    Medium,
+    Large
+}

@@ -1,0 +1,6 @@
+public enum ShipType
+{
+    Royal,
+    Pirate,
+    Dead
+}

@@ -1,0 +1,7 @@
+public enum Skills
+{
+    Lumbering,
+    Mining,
+    Hunting,
+    Clothier
+}

@@ -1,0 +1,8 @@
+public enum Slot
+{
+    head,
+    lags,
+    hand,
+    steps,
+    body
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Index into a weapon's sounds.
+/// </summary>
+public enum WeaponSounds
+{
+    Action
+}
