@@ -65,7 +65,6 @@ public class Bow : Weapon
             // Relies on arrowObject from an earlier uncharged call; without one it is null here.
             Arrow arrow = arrowObject.GetComponentInChildren<Arrow>();
             arrow.Shoot();
-            InventoryBackpack.Instance.RemoveItem(arrowType, 1);
             GameController.Instance.ConsumeItem(arrowType);
         }
     }

@@ -13,7 +13,7 @@ public class Chest : LootItem
         if (generate)
         {
             foreach (Loot l in loot)
-                l.Roll();
+                TreeController.RandomizeLoot(l);
         }
     }
 }

@@ -26,7 +26,7 @@ public class LootItem : MonoBehaviour
 
         foreach (Loot l in loot)
         {
-            l.Roll();
+            TreeController.RandomizeLoot(l);
             GameController.Instance.LootTheItem(l.item, l.minCount, false);
         }
         loot.Clear();

@@ -105,7 +105,7 @@ public class TreeController : MonoBehaviour
         }
     }
 
-    void RandomizeLoot(Loot ci)
+    public static void RandomizeLoot(Loot ci)
     {
         // Rolls each count above minCount once at chance percent and then pins min and max to the
         // result with chance 0, so a rerun keeps the count fixed. With min 1, max 4 and chance 50,

@@ -1,0 +1,22 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Loads the example's scene with fresh saved prefs and a fixed seed, as a first run of the game.
+public static class TestScene
+{
+	public static void Load(int seed = 1, bool keepPrefs = false)
+	{
+		Engine.Quiet = true;
+		if (!keepPrefs)
+		{
+			PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests.prefs");
+			PlayerPrefs.DeleteAll();
+		}
+		Random.InitState(seed);
+		Engine.LoadScene(Scene.Build);
+		Engine.Step();
+	}
+}
