@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Obj = UnityEngine.Object;
 
 public static class Program
@@ -12,7 +13,9 @@ public static class Program
 	{
 		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 60f;
 		Console.WriteLine(PlayerPrefs.GetInt("initWorld", 0) == 0 ? "world: generating anew" : "world: loading the saved tiles");
-		Engine.LoadScene(Scene.Build);
+		SceneManager.Register(0, Scene.Build);
+		SceneManager.Register(1, Scene.TestScreen);
+		SceneManager.LoadScene(0);
 		for (float t = 0; t < seconds; t += 10)
 		{
 			Engine.Run(Mathf.Min(10, seconds - t));

@@ -184,7 +184,9 @@ public static class Scene
 		Weapon(wc, hand, "Fists", ItemType.Fists, typeof(UnbreakableMeleeWeapon), 5, 1);
 		Weapon(wc, hand, "Knife", ItemType.Knife, typeof(MeleeWeapon), 10, 2);
 		Weapon(wc, hand, "Axe", ItemType.Axe, typeof(MeleeWeapon), 8, 4);
-		Weapon(wc, hand, "Hammer", ItemType.Hammer, typeof(RepairHammer), 0, 5);
+		// Negative shares: the repair hammer's swing mends a mast (RepairHammer passes -damage).
+		var hammer = Weapon(wc, hand, "Hammer", ItemType.Hammer, typeof(RepairHammer), 0, 5);
+		hammer.damageCoefW = hammer.damageCoefS = -1;
 		Weapon(wc, hand, "Torch", ItemType.Torch, typeof(Torch), 0, 1);
 		Weapon(wc, hand, "FishingRod", ItemType.FishingRod, typeof(FishingRod), 0, 1);
 		Weapon(wc, hand, "Rum", ItemType.Rum, typeof(Rum), 0, 1).durabilityOnUse = 50;
@@ -244,7 +246,9 @@ public static class Scene
 		world.floatingResources = new WorldController.Resource[0];
 		var boar = BotPrefab("Boar", BotType.Animal, BotAggressiveness.Aggressive, 20, 3);
 		var deer = BotPrefab("Deer", BotType.Animal, BotAggressiveness.Weak, 15, 1);
-		world.islands = new[] { IslandPrefab("Island 0", boar, gc.ritateBots[0]), IslandPrefab("Island 1", deer, gc.deadBots[0]) };
+		world.islands = new[] { IslandPrefab("Island 0", gc.ritateBots[0]), IslandPrefab("Island 1", gc.deadBots[0]) };
+		// Wildlife lives off the islands: every bot spawned under an island is one of its guards.
+		SpawnPoint("Wildlife", null, Start + new Vector3(0, 0, -120), DayTime.Day, boar, deer);
 
 		// Ships
 		var ships = Obj("Ships").AddComponent<ShipsController>();
@@ -255,6 +259,17 @@ public static class Scene
 		var fish = BotPrefab("Fish", BotType.Fish, BotAggressiveness.Calm, 5, 0);
 		fish.GetComponent<BotController>().canMoveInWater = true;
 		SpawnPoint("Fish spawn", null, Start + new Vector3(0, -1, 90), DayTime.Always, fish);
+	}
+
+	// The test screen (build index 1): TestAds writes what the ad SDK and the cloud sheet of its
+	// book ("test", shipped as src/cloud/test_characters.csv) loaded.
+	public static void TestScreen()
+	{
+		var canvas = Obj("Canvas");
+		var ads = canvas.AddComponent<TestAds>();
+		Set(ads, "loadingPanel", Obj("LoadingPanel", canvas.transform));
+		Set(ads, "charText", Label("CharText", canvas.transform));
+		Set(ads, "bookId", "test");
 	}
 
 	static ItemStats Item(ItemType type, string name, GameObject prefab = null)
@@ -359,7 +374,7 @@ public static class Scene
 		return go;
 	}
 
-	static GameObject IslandPrefab(string name, GameObject wildlife, GameObject guard)
+	static GameObject IslandPrefab(string name, GameObject guard)
 	{
 		var go = Engine.Prefab(name);
 		Box(go, new Vector3(40, 2, 40), false, new Vector3(0, -1, 0));
@@ -371,7 +386,7 @@ public static class Scene
 		island.botPoints = new[] {
 			SpawnPoint("Guards 0", go.transform, new Vector3(5, 0, 5), DayTime.Always, guard),
 			SpawnPoint("Guards 1", go.transform, new Vector3(-5, 0, -5), DayTime.Always, guard),
-			SpawnPoint("Wildlife", go.transform, new Vector3(10, 0, -5), DayTime.Day, wildlife),
+			SpawnPoint("Guards 2", go.transform, new Vector3(10, 0, -5), DayTime.Always, guard),
 		};
 		island.closedChest = Obj("ClosedChest", go.transform, new Vector3(0, 0, 12));
 		var chest = Obj("Chest", go.transform, new Vector3(0, 0, 12)).AddComponent<Chest>();
@@ -454,8 +469,8 @@ public static class Scene
 		ship.enemyCannons = new[] { Obj("EnemyCannon L", go.transform), Obj("EnemyCannon R", go.transform) };
 		ship.left = Obj("Left", go.transform, new Vector3(-4 * k, 2, 0)).transform;
 		ship.right = Obj("Right", go.transform, new Vector3(4 * k, 2, 0)).transform;
-		Obj("Cannon L", ship.left).AddComponent<Cannon>().transform.localRotation = Quaternion.Euler(0, -90, 0);
-		Obj("Cannon R", ship.right).AddComponent<Cannon>().transform.localRotation = Quaternion.Euler(0, 90, 0);
+		Cannon("Cannon L", ship.left, -90);
+		Cannon("Cannon R", ship.right, 90);
 		ship.clips = new[] { new AudioClip("creak") };
 		ship.crew = new List<BotController>();
 		ship.assaultTeam = new List<BotController>();
@@ -477,6 +492,16 @@ public static class Scene
 		button.tapEvent = new UnityEngine.Events.UnityEvent();
 		button.tapEvent.AddPersistentListener(area.Activate);
 		return go;
+	}
+
+	// The Torch lights what the weapon trigger lists: colliders tagged "Tree" or "Animal".
+	static void Cannon(string name, Transform side, float yaw)
+	{
+		var go = Obj(name, side);
+		go.transform.localRotation = Quaternion.Euler(0, yaw, 0);
+		go.tag = "Tree";
+		Box(go, Vector3.one, false);
+		go.AddComponent<Cannon>();
 	}
 
 	static StatBar Bar(string name, Transform parent)

@@ -313,6 +313,9 @@ public class BotController : MonoBehaviour {
 					rotationOnDeath = tq;
 					Death ();
 				}
+			} else if (deadTimer > 0) {
+				// The body lies deadTimer seconds, then sinks and goes.
+				DelayedDestroy ();
 			}
 		}
 	}
@@ -530,6 +533,7 @@ public class BotController : MonoBehaviour {
 			transform.position += Vector3.down * 1f / 50;
 			yield return new WaitForSeconds (0.03f);
 		}
+		Destroy (gameObject);
 	}
 
 	private void OnTriggerEnter(Collider col)

@@ -41,7 +41,9 @@ public class TestAds : MonoBehaviour {
 	void OnAdsLoad(bool ok) {
 		charText.text += !ok ? "Не загружены данные по Crosspromo и Youtube\n" : "Загружены данные по Crosspromo и Youtube\n";
 		adsLoaded = true;
-		loadingPanel.SetActive (false);
+		if (balanceLoaded) {
+			loadingPanel.SetActive (false);
+		}
 	}
 
 	/// <summary>

@@ -35,7 +35,7 @@ public class WorldPart : MonoBehaviour {
             {
                 // -1 marks an empty point, matching the default Loading uses for a missing key.
                 PlayerPrefs.SetInt(prefix + "_isl" + i, isl.islandIdent); //saved island num
-                PlayerPrefs.SetInt(prefix + "_rot" + i, Mathf.FloorToInt(isl.transform.localRotation.eulerAngles.y));
+                PlayerPrefs.SetInt(prefix + "_rot" + i, Mathf.RoundToInt(isl.transform.localRotation.eulerAngles.y));
                 for(int j = 0; j < isl.resources.Length; j++)
                 {
                     PlayerPrefs.SetInt(prefix + "_res" + i + j, isl.resources[j]);

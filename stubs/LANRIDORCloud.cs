@@ -1,5 +1,6 @@
 // Plain stand-in for the maker's cloud-sheet SDK LANRIDORCloud (not the SDK): the cloud is out of
-// reach, so sheets come from local files "<Folder>/<book>_<sheet>.csv" (first line: column names).
+// reach, so sheets come from local files "<Folder>/<book>_<sheet>.csv" (first line: column names);
+// Folder is "cloud" beside the running program.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,7 +11,7 @@ using UnityEngine;
 
 public static class LANRIDORCloud
 {
-	public static string Folder = "cloud";
+	public static string Folder = Path.Combine(AppContext.BaseDirectory, "cloud");
 	static readonly List<Action<string, bool>> listeners = new List<Action<string, bool>>();
 
 	// Listeners hear (book, false) on the next frame for each book that has a local file.

@@ -12,6 +12,8 @@ namespace UnityEngine
 	public static partial class Engine
 	{
 		public static List<string> Log = new List<string>();
+		// Every Debug.DrawLine since the scene was cleared (the host's view of gizmos).
+		public static List<(Vector3 start, Vector3 end, Color color)> Lines = new List<(Vector3, Vector3, Color)>();
 		public static bool Quiet;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -55,6 +57,7 @@ namespace UnityEngine
 			Input.axes.Clear();
 			CrossPlatformInputManager.axes.Clear();
 			Log.Clear();
+			Lines.Clear();
 		}
 
 		public static GameObject Prefab(string name) => new GameObject(name) { prefabRoot = true };

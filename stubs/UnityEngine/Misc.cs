@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) => Log(message);
 		public static void LogError(object message) => Log(message);
 		public static void LogError(object message, Object context) => Log(message);
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true) => Engine.Lines.Add((start, end, color));
 	}
 
 	public static class Random

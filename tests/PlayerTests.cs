@@ -1,0 +1,241 @@
+using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+public class PlayerTests
+{
+	static Transform Pl => GameController.Instance.pltr;
+
+	// The car's and the airplane's scene: their exit button (found by name at Awake, hidden by scale) and the vehicle.
+	static T Ride<T>(bool ground) where T : MonoBehaviour
+	{
+		var at = Pl.position + new Vector3(30, 10, 0);
+		Scene.Obj("ButtonExitFromVehicle", GameController.Instance.ScreenGameGUI.transform);
+		if (ground)
+			Scene.Box(Scene.Obj("Ground", null, at + Vector3.down), new Vector3(50, 1, 50), false);
+		var go = Scene.Obj(typeof(T).Name, null, at);
+		go.AddComponent<Rigidbody>().useGravity = false;
+		Scene.Box(go, new Vector3(2, 2, 4), true);
+		var v = go.AddComponent<T>();
+		Scene.Set(v, "wheel", go.transform);
+		Scene.Set(v, "playerPlace", Scene.Obj("Seat", go.transform).transform);
+		Scene.Set(v, "speed", 10f);
+		Scene.Set(v, "speedRot", 50f);
+		return v;
+	}
+
+	[Fact]
+	public void ClothesRaiseStatsLessenHitsAndBreak()
+	{
+		TestScene.Load();
+		var gc = GameController.Instance;
+		var pd = gc.playerData;
+		var cc = pd.clothController;
+		gc.Equip(ItemType.Hat);
+		gc.Equip(ItemType.Shirt);
+		gc.Equip(ItemType.Hat);
+		Assert.Equal(new float[] { 130, 110, 105, 22 }, new[] { pd.healthMax, pd.energyMax, pd.warmMax, pd.bagSlots });
+		Assert.Equal(0.4f, cc.coldResistance, 3);
+		Assert.Equal(0.72f, cc.warmResistance, 3);
+		Assert.Equal("30%", cc.armorStats.text);
+		pd.ChangeHealth(-10, true);
+		Assert.Equal(93f, pd.healthCurrent, 3);
+		foreach (var c in cc.weared.Values)
+			c.Durability = 0.01f;
+		for (int i = 0; i < 100 && cc.weared.Count > 0; i++)
+			pd.ChangeHealth(-1, false);
+		Assert.Equal(new float[] { 100, 100, 100, 20, 1, 1 }, new[] { pd.healthMax, pd.energyMax, pd.warmMax, pd.bagSlots, cc.coldResistance, cc.warmResistance });
+		Assert.Equal("0%", cc.armorStats.text);
+		Assert.Contains("Hat is broken", LootJournal.Instance.text.text);
+		Assert.Contains("Shirt is broken", LootJournal.Instance.text.text);
+	}
+
+	[Fact]
+	public void WorkbenchTapOpensWindowAndCrafts()
+	{
+		TestScene.Load();
+		var gc = GameController.Instance;
+		var bench = ShipsController.Instance.playerShip.GetComponentInChildren<ButtonTrigger>();
+		var cw = gc.craftwindow.GetComponent<CraftWindow>();
+		var bag = InventoryBackpack.Instance;
+		Pl.position = bench.transform.position;
+		Engine.Step();
+		Assert.True(bench.button.gameObject.activeSelf);
+		bench.button.triggers[0].callback.Invoke(null);
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(gc.craftwindow.activeSelf);
+		Assert.Equal(new[] { "Chest", "Wall" }, cw.shown.ConvertAll(r => r.name));
+		var rows = cw.container.GetComponentsInChildren<IngredientItem>();
+		Assert.Equal(3, rows.Length);
+		Assert.All(rows, r => Assert.Equal(Color.red, r.bgrImage.color));
+		bag.AddItem(ItemType.Wood, 5);
+		bag.AddItem(ItemType.Stone, 4);
+		Scene.Obj("Anvil", null, Pl.position).AddComponent<CraftingObject>().currentType = ItemType.Hammer;
+		cw.Show();
+		Engine.Step();
+		Assert.All(cw.container.GetComponentsInChildren<IngredientItem>(), r => Assert.Equal(Color.green, r.bgrImage.color));
+		cw.Craft(1);
+		cw.Craft(0);
+		Engine.Run(1);
+		Assert.Equal(0, bag.GetItemCount(ItemType.Chest));
+		Engine.Run(3);
+		Assert.Equal(new[] { 0, 1, 4, 0 }, new[] { bag.GetItemCount(ItemType.Wood), bag.GetItemCount(ItemType.Chest), bag.GetItemCount(ItemType.Stone), bag.GetItemCount(ItemType.Wall) });
+		gc.SetPause(false);
+		Pl.position += Vector3.right * 10;
+		Engine.Step();
+		Assert.Equal(RecipeList.None, gc.playerData.recList);
+		Assert.False(bench.button.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TapButtonHidesWhenLastColliderLeaves()
+	{
+		TestScene.Load();
+		var bench = ShipsController.Instance.playerShip.GetComponentInChildren<ButtonTrigger>();
+		var other = Scene.Obj("Other", null, bench.transform.position);
+		other.tag = "Player";
+		Scene.Box(other, Vector3.one, false);
+		Pl.position = bench.transform.position;
+		Engine.Step();
+		Assert.Equal(2, bench.inTriggers);
+		Pl.position += Vector3.right * 10;
+		Engine.Step();
+		Assert.True(bench.button.gameObject.activeSelf);
+		other.transform.position += Vector3.right * 10;
+		Engine.Step();
+		Assert.False(bench.button.gameObject.activeSelf);
+		bench.button.triggers[0].callback.Invoke(null);
+		Assert.Equal(1, Time.timeScale);
+		bench.tapEvent = new UnityEngine.Events.UnityEvent();
+		Pl.position = bench.transform.position;
+		Engine.Step();
+		Assert.False(bench.button.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void BoatEntersSteersExitsAndReturns()
+	{
+		TestScene.Load();
+		var gc = GameController.Instance;
+		var wc = WeaponController.Instance;
+		var boat = ShipsController.Instance.playerShip.GetComponent<VehicleBoat>();
+		var rb = boat.GetComponent<Rigidbody>();
+		var start = boat.transform.position;
+		boat.Enter();
+		Assert.Equal(new[] { false, false, true, false, false, false }, new[] { gc.jumpButton.activeSelf, gc.ButtonAttack.activeSelf, gc.exitVehicleButton.activeSelf, wc.handAnimator.gameObject.activeSelf, wc.gunWeaponContainer.activeSelf, rb.isKinematic });
+		CrossPlatformInputManager.SetAxis("Vertical", 1);
+		CrossPlatformInputManager.SetAxis("Horizontal", 1);
+		Engine.Run(0.5f);
+		Assert.True(Vector3.Distance(start, boat.transform.position) > 0.5f);
+		Assert.InRange(boat.transform.eulerAngles.y, 1, 180);
+		Assert.True(Vector3.Distance(boat.inVehiclePosition.position, Pl.position) < 0.01f);
+		var moor = Scene.Obj("Mooring", null, boat.transform.position);
+		Scene.Box(moor, Vector3.one * 30, true);
+		var island = moor.AddComponent<IslandTrigger>();
+		Engine.Step();
+		Assert.Same(island, boat.island);
+		Assert.True(boat.enterTheShipTrigger.activeSelf);
+		boat.Exit();
+		Assert.Equal(new[] { true, true, false, true, true, true }, new[] { gc.jumpButton.activeSelf, gc.ButtonAttack.activeSelf, gc.exitVehicleButton.activeSelf, wc.handAnimator.gameObject.activeSelf, wc.gunWeaponContainer.activeSelf, rb.isKinematic });
+		Pl.position = moor.transform.position;
+		boat.ReturnToShip();
+		boat.ReturnToShip();
+		Assert.True(Vector3.Distance(boat.outVehiclePosition.position, Pl.position) < 0.01f);
+		Assert.False(boat.enterTheShipTrigger.activeSelf);
+		Assert.Null(island.boat);
+		Assert.Single(Engine.Log.FindAll(l => l.StartsWith("Back on the ship")));
+	}
+
+	[Fact]
+	public void CarBoardsDrivesAndLocksOutAfterExit()
+	{
+		TestScene.Load();
+		var car = Ride<VehicleCar>(true);
+		var btn = GameObject.Find("ButtonExitFromVehicle").transform;
+		Pl.position = car.transform.position;
+		Engine.Step();
+		Assert.True(car.inCar);
+		Assert.Equal(Vector3.one, btn.localScale);
+		var z = car.transform.position.z;
+		CrossPlatformInputManager.SetAxis("Vertical", 1);
+		Engine.Run(1);
+		Assert.True(car.transform.position.z > z + 1);
+		Assert.True(Vector3.Distance(car.playerPlace.position, Pl.position) < 0.01f);
+		CrossPlatformInputManager.SetAxis("Vertical", 0);
+		car.SetInCarFalse();
+		Assert.Equal(Vector3.zero, btn.localScale);
+		for (int i = 0; i < 2; i++)
+		{
+			Pl.position += Vector3.right * 10;
+			Engine.Step();
+			Pl.position = car.transform.position;
+			Engine.Step();
+			Assert.Equal(i == 1, car.inCar);
+			Engine.Run(5);
+		}
+	}
+
+	[Fact]
+	public void AirplaneThrottlesYawsAndExitsWithController()
+	{
+		TestScene.Load();
+		var plane = Ride<VehicleAirplane>(false);
+		Pl.position = plane.transform.position;
+		Engine.Step();
+		Assert.True(plane.inAirplane);
+		Assert.False(Pl.GetComponent<CharacterController>().enabled);
+		var y = plane.transform.position.y;
+		CrossPlatformInputManager.SetAxis("Acceleration", 1);
+		CrossPlatformInputManager.SetAxis("QE", 1);
+		Engine.Run(1);
+		Assert.True(plane.transform.position.y > y + 0.01f);
+		Assert.InRange(plane.transform.eulerAngles.y, 20, 60);
+		plane.SetInCarFalse();
+		Assert.True(Pl.GetComponent<CharacterController>().enabled);
+		Assert.True(Pl.GetComponent<Rigidbody>().useGravity);
+	}
+
+	[Fact]
+	public void LadderCarriesPlayerWithGravityOff()
+	{
+		TestScene.Load();
+		var p = Pl.position;
+		var rb = Pl.GetComponent<Rigidbody>();
+		var ladder = Scene.Obj("Ladder").AddComponent<Ladder>();
+		ladder.travelTime = 2;
+		ladder.downPoint = Scene.Obj("Down", null, p).transform;
+		ladder.upPoint = Scene.Obj("Up", null, p + Vector3.up * 10).transform;
+		ladder.StartTravel(false);
+		Assert.False(rb.useGravity);
+		Engine.Run(1);
+		Assert.InRange(Pl.position.y, p.y + 4, p.y + 6);
+		Engine.Run(1.1f);
+		Assert.Equal(p.y + 10, Pl.position.y, 3);
+		Assert.True(rb.useGravity);
+	}
+
+	[Fact]
+	public void ZonesActWhileThePlayerIsInside()
+	{
+		TestScene.Load();
+		var pc = GameController.Instance.playerController;
+		var pd = pc.playerData;
+		var zone = Scene.Obj("Zone", null, Pl.position + Vector3.right * 20);
+		Scene.Box(zone, Vector3.one * 4, true);
+		zone.AddComponent<CampfireZone>();
+		zone.AddComponent<WarmChanger>().warmValue = 2;
+		zone.AddComponent<WaterSwimBarrier>();
+		pd.warmCurrent = 50;
+		Engine.Step();
+		Pl.position = zone.transform.position;
+		Engine.Run(1);
+		Assert.True(pd.nearFire);
+		Assert.Equal(52f, pd.warmCurrent, 1);
+		Assert.Equal(0.2f, pc.fps.m_SwimSpeed, 3);
+		Pl.position += Vector3.right * 10;
+		Engine.Run(1);
+		Assert.False(pd.nearFire);
+		Assert.Equal(52f, pd.warmCurrent, 1);
+		Assert.Equal(4f, pc.fps.m_SwimSpeed, 3);
+	}
+}
