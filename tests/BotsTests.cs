@@ -134,6 +134,11 @@ public class BotsTests
 		Engine.Run(30);
 		Assert.Empty(sp.currentBots);
 		p.level = 1;
+		var list = ((System.Collections.IList)typeof(BotSpawnPoint).GetField("botLists", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sp))[0];
+		Scene.Set(list, "randomInstancePercent", 0); // the chance never comes up
+		Engine.Run(30);
+		Assert.Empty(sp.currentBots);
+		Scene.Set(list, "randomInstancePercent", 50);
 		all.AddRange(Enumerable.Repeat(border, 10)); // the scene's limit reached
 		Engine.Run(30);
 		Assert.Empty(sp.currentBots);
