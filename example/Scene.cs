@@ -1,5 +1,6 @@
 // The host's part: the game's scene, built in code from the project's classes as Unity would load
-// the scene file (fields set, then Awake). Art is blank: plain objects, colliders and empty clips.
+// the scene file (fields set, then Awake; the stand-in gives serialized lists, arrays and events
+// their empty defaults, as Unity's serializer does). Art is blank: plain objects, colliders and empty clips.
 // No game rule lives here; the tests build their scenes with it too.
 using System;
 using System.Collections;
@@ -243,7 +244,6 @@ public static class Scene
 			new WorldController.Resource { name = "Tree", p = 3, prefab = Resource("Tree", 10, new Loot { item = ItemType.Wood, minCount = 1, maxCount = 3, chance = 50 }) },
 			new WorldController.Resource { name = "Rock", p = 1, prefab = Resource("Rock", 20, new Loot { item = ItemType.Stone, minCount = 1, maxCount = 2, chance = 50 }) },
 		};
-		world.floatingResources = new WorldController.Resource[0];
 		var boar = BotPrefab("Boar", BotType.Animal, BotAggressiveness.Aggressive, 20, 3);
 		var deer = BotPrefab("Deer", BotType.Animal, BotAggressiveness.Weak, 15, 1);
 		world.islands = new[] { IslandPrefab("Island 0", gc.ritateBots[0]), IslandPrefab("Island 1", gc.deadBots[0]) };
@@ -344,7 +344,6 @@ public static class Scene
 		bot.AnimationObject = Obj("Model", go.transform);
 		bot.AnimationObject.AddComponent<Animator>();
 		bot.AttackingPlace = go.transform;
-		bot.particleWhileAttack = new GameObject[0];
 		bot.soundAttack = Sound("Attack", go.transform);
 		bot.soundGetHit = Sound("GetHit", go.transform);
 		bot.soundDeath = Sound("Death", go.transform);
@@ -370,7 +369,6 @@ public static class Scene
 			Obj("Point 0", go.transform, new Vector3(100, 0, 100)).transform, Obj("Point 1", go.transform, new Vector3(300, 0, 120)).transform,
 			Obj("Point 2", go.transform, new Vector3(120, 0, 300)).transform, Obj("Point 3", go.transform, new Vector3(290, 0, 290)).transform,
 		};
-		part.resources = new Transform[0];
 		return go;
 	}
 
@@ -460,7 +458,6 @@ public static class Scene
 		var mast = mastGo.AddComponent<Mast>();
 		mast.isNonDestroyed = true;
 		mast.addSkill = false;
-		mast.loot = new List<Loot>();
 		ship.mast = mast;
 		ship.rum = Storage("Rum", go.transform, ItemType.Rum);
 		ship.cannonballs = Storage("Cannonballs", go.transform, ItemType.Cannonball);
@@ -472,9 +469,6 @@ public static class Scene
 		Cannon("Cannon L", ship.left, -90);
 		Cannon("Cannon R", ship.right, 90);
 		ship.clips = new[] { new AudioClip("creak") };
-		ship.crew = new List<BotController>();
-		ship.assaultTeam = new List<BotController>();
-		ship.deads = new List<BotController>();
 		boat.enterButton = Obj("EnterButton", go.transform);
 		boat.exitButton = Obj("ExitButton", go.transform);
 		boat.inVehiclePosition = Obj("Helm", go.transform, new Vector3(0, 3, -6 * k)).transform;
@@ -487,9 +481,6 @@ public static class Scene
 		area.recList = RecipeList.Workbench;
 		var button = bench.AddComponent<ButtonTrigger>();
 		button.orYouCanFindByName = "ButtonTap";
-		button.enterTriggerEvent = new UnityEngine.Events.UnityEvent();
-		button.exitTriggerEvent = new UnityEngine.Events.UnityEvent();
-		button.tapEvent = new UnityEngine.Events.UnityEvent();
 		button.tapEvent.AddPersistentListener(area.Activate);
 		return go;
 	}
