@@ -8,7 +8,6 @@ public class BotsTests
 
 	static PlayerData Load()
 	{
-		BotSpawnPoint.allBots = null;
 		TestScene.Load();
 		ShipsController.Instance.enabled = false; // no enemy ship boards the player's
 		GameController.Instance.pltr.position = Q;
@@ -175,5 +174,20 @@ public class BotsTests
 		Engine.Step();
 		Assert.Equal(money + 50, p.scores);
 		Assert.True(bag.GetItemCount(ItemType.Cannonball) >= balls + 2);
+	}
+
+	[Fact]
+	public void SceneChangeEndsTheOldBots()
+	{
+		UnityEngine.SceneManagement.SceneManager.Register(0, Scene.Build);
+		UnityEngine.SceneManagement.SceneManager.Register(1, Scene.TestScreen);
+		TestScene.Load();
+		Engine.Run(30);
+		var old = BotSpawnPoint.allBots.Where(b => b).ToList();
+		Assert.NotEmpty(old);
+		UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+		UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+		Engine.Step();
+		Assert.Empty(old.Intersect(BotSpawnPoint.allBots));
 	}
 }

@@ -42,10 +42,14 @@ namespace UnityEngine
 			}
 		}
 
-		// Empties the scene (no messages), resets Time, input and Log. Prefabs stay usable.
+		// Ends the scene's objects as a scene change does (OnDisable, then OnDestroy to the awoken
+		// behaviours), resets Time, input and Log. Prefabs stay usable.
 		public static void Clear()
 		{
-			foreach (var g in objects.FindAll(g => !g.destroyed && g.InScene))
+			var ending = objects.FindAll(g => !g.destroyed && g.InScene);
+			foreach (var b in behaviours.FindAll(b => b.live && !b.destroyed && b.go.InScene)) { b.live = false; Send(b, "OnDisable"); }
+			foreach (var b in behaviours.FindAll(b => b.awoken && !b.destroyed && b.go.InScene)) Send(b, "OnDestroy");
+			foreach (var g in ending)
 			{
 				g.destroyed = true;
 				foreach (var c in g.comps) c.destroyed = true;
