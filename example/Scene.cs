@@ -9,6 +9,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using UnityEngine.Events;
 using UnityStandardAssets.Characters.FirstPerson;
 using Pathfinding;
 
@@ -53,6 +54,32 @@ public static class Scene
 	static AudioSource Sound(string name, Transform parent)
 	{
 		return Obj(name, parent).AddComponent<AudioSource>();
+	}
+
+	// A tap zone: while the player is inside, the shared ButtonTap runs tap (a persistent
+	// listener, as the Inspector holds it).
+	public static ButtonTrigger TapZone(GameObject go, Vector3 size, UnityAction tap)
+	{
+		Box(go, size, true);
+		var button = go.AddComponent<ButtonTrigger>();
+		button.orYouCanFindByName = "ButtonTap";
+		button.tapEvent.AddPersistentListener(tap);
+		return button;
+	}
+
+	// A UI element: an EventTrigger entry of that type whose persistent listeners run in turn.
+	public static GameObject Press(GameObject go, EventTriggerType type, params UnityAction[] calls)
+	{
+		var entry = new EventTrigger.Entry { eventID = type };
+		foreach (var call in calls)
+			entry.callback.AddPersistentListener(data => call());
+		go.AddComponent<EventTrigger>().triggers.Add(entry);
+		return go;
+	}
+
+	public static GameObject Button(string name, Transform parent, params UnityAction[] calls)
+	{
+		return Press(Obj(name, parent), EventTriggerType.PointerClick, calls);
 	}
 
 	static T[] Nine<T>(Func<int, T> value)
@@ -476,12 +503,9 @@ public static class Scene
 		boat.enterTheShipTrigger = Obj("EnterTheShip", go.transform);
 		boat.enterTheShipTrigger.SetActive(false);
 		var bench = Obj("Workbench", go.transform, new Vector3(0, 3, 0));
-		Box(bench, new Vector3(4, 4, 4), true);
 		var area = bench.AddComponent<CraftArea>();
 		area.recList = RecipeList.Workbench;
-		var button = bench.AddComponent<ButtonTrigger>();
-		button.orYouCanFindByName = "ButtonTap";
-		button.tapEvent.AddPersistentListener(area.Activate);
+		TapZone(bench, new Vector3(4, 4, 4), area.Activate);
 		return go;
 	}
 

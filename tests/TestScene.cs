@@ -19,4 +19,17 @@ public static class TestScene
 		Engine.LoadScene(Scene.Build);
 		Engine.Step();
 	}
+
+	// A tap or click on a shown UI element of the game's screen (by name) or on the element itself.
+	public static void Press(string name)
+	{
+		Press(GameController.FindTransform(GameController.Instance.ScreenGameGUI.transform, name).gameObject);
+	}
+
+	public static void Press(GameObject element)
+	{
+		Assert.True(element.activeInHierarchy, element.name + " is not shown");
+		foreach (var entry in element.GetComponent<UnityEngine.EventSystems.EventTrigger>().triggers)
+			entry.callback.Invoke(null);
+	}
 }
