@@ -138,13 +138,17 @@ public static class Scene
 		gc.craftwindow = Obj("CraftWindow", gc.inventoryPanel.transform);
 		gc.ButtonAttack = Obj("ButtonAttack", gc.playingPanel.transform);
 		gc.MarketButton = Obj("MarketButton", gc.playingPanel.transform);
-		gc.exitVehicleButton = Obj("ButtonExitFromVehicle", gc.playingPanel.transform);
+		gc.exitVehicleButton = Button("ButtonExitFromVehicle", gc.playingPanel.transform, () => ShipsController.Instance.playerShip.GetComponent<VehicleBoat>().Exit());
 		gc.jumpButton = Obj("ButtonJump", gc.playingPanel.transform);
-		gc.boardingButton = Obj("ButtonBoarding", gc.playingPanel.transform);
+		gc.boardingButton = Button("ButtonBoarding", gc.playingPanel.transform, gc.BoardNearestShip);
 		gc.boardingObject = Obj("Boarding", gc.playingPanel.transform);
 		gc.boardingPlayerAllyText = Label("Allies", gc.boardingObject.transform);
 		gc.boardingEnemiesText = Label("Enemies", gc.boardingObject.transform);
 		gc.rewardText = Label("Reward", gc.playingPanel.transform);
+		Button("ButtonInventory", gc.playingPanel.transform, () => gc.SetPause(true), () => gc.playingPanel.SetActive(false), () => gc.inventoryPanel.SetActive(true),
+			() => gc.inventorywindow.SetActive(true), () => gc.craftwindow.SetActive(false));
+		Button("ButtonClose", gc.inventoryPanel.transform, () => gc.SetPause(false), () => gc.playingPanel.SetActive(true), () => gc.inventoryPanel.SetActive(false));
+		Button("ButtonTestScreen", gc.playingPanel.transform, gui.AddComponent<SceneSwaper>().NextScene);
 		gc.inventoryPanel.SetActive(false);
 		gc.exitVehicleButton.SetActive(false);
 		gc.boardingObject.SetActive(false);
@@ -184,6 +188,11 @@ public static class Scene
 			new CraftingRecipe { name = "Chest", recList = RecipeList.Workbench, result = ItemType.Chest, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 5 } }, needItems = new[] { ItemType.Hammer }, craftTime = 2 },
 			new CraftingRecipe { name = "Wall", recList = RecipeList.Workbench, result = ItemType.Wall, resultCount = 2, ingredients = new[] { new CraftingIngredient { type = ItemType.Stone, count = 4 } }, needItems = new ItemType[0], LvlNeed = 2 },
 		};
+		for (int i = 0; i < cw.recipes.Length; i++)
+		{
+			int index = i;
+			Button("ButtonCraft " + i, cw.transform, () => cw.Craft(index));
+		}
 		gc.craftwindow.SetActive(false);
 
 		// Weapons
@@ -232,6 +241,13 @@ public static class Scene
 		bow.arrowPrefab = Engine.Prefab("ArrowObject");
 		Obj("Arrow", bow.arrowPrefab.transform).AddComponent<Arrow>().damage = 20;
 
+		Press(gc.ButtonAttack, EventTriggerType.PointerDown, wc.Attack);
+		foreach (var w in wc.weapons)
+		{
+			var type = w.itemType;
+			Button("ButtonEquip " + type, gc.inventorywindow.transform, () => gc.Equip(type));
+		}
+
 		// The scene's managers
 		var systems = Obj("Systems");
 		var items = systems.AddComponent<ItemsSetup>();
@@ -246,6 +262,13 @@ public static class Scene
 			new ClothesStats { type = ItemType.Hat, itemName = "Hat", slot = Slot.head, DurabilityMax = 1, warmResistance = 0.8f, coldResistance = 0.5f, damageResistance = 0.1f, AddHealth = 10, AddWarm = 5 },
 			new ClothesStats { type = ItemType.Shirt, itemName = "Shirt", slot = Slot.body, DurabilityMax = 1, warmResistance = 0.9f, coldResistance = 0.8f, damageResistance = 0.2f, AddHealth = 20, AddEnergy = 10, BagSlotAdd = 2 },
 		};
+		foreach (var c in items.clothes)
+		{
+			var type = c.type;
+			Button("ButtonEquip " + type, gc.inventorywindow.transform, () => gc.Equip(type));
+		}
+		Button("ButtonPlace Chest", gc.inventorywindow.transform, () => gc.PlaceBuilding(ItemType.Chest));
+		Button("ButtonPlace Wall", gc.inventorywindow.transform, () => gc.PlaceBuilding(ItemType.Wall));
 		systems.AddComponent<InventoryBackpack>();
 		systems.AddComponent<ClothController>().armorStats = Label("Armor", gc.playingPanel.transform);
 		systems.AddComponent<SkillController>();
@@ -297,6 +320,8 @@ public static class Scene
 		Set(ads, "loadingPanel", Obj("LoadingPanel", canvas.transform));
 		Set(ads, "charText", Label("CharText", canvas.transform));
 		Set(ads, "bookId", "test");
+		Button("ButtonReward", canvas.transform, ads.Reward);
+		Button("ButtonRestart", canvas.transform, ads.Restart);
 	}
 
 	static ItemStats Item(ItemType type, string name, GameObject prefab = null)
@@ -486,21 +511,22 @@ public static class Scene
 		mast.isNonDestroyed = true;
 		mast.addSkill = false;
 		ship.mast = mast;
-		ship.rum = Storage("Rum", go.transform, ItemType.Rum);
-		ship.cannonballs = Storage("Cannonballs", go.transform, ItemType.Cannonball);
-		ship.powder = Storage("Powder", go.transform, ItemType.Powder);
-		ship.arsenal = Storage("Arsenal", go.transform, ItemType.Bullet);
+		ship.rum = Storage("Rum", go.transform, ItemType.Rum, -3);
+		ship.cannonballs = Storage("Cannonballs", go.transform, ItemType.Cannonball, -1);
+		ship.powder = Storage("Powder", go.transform, ItemType.Powder, 1);
+		ship.arsenal = Storage("Arsenal", go.transform, ItemType.Bullet, 3);
 		ship.enemyCannons = new[] { Obj("EnemyCannon L", go.transform), Obj("EnemyCannon R", go.transform) };
 		ship.left = Obj("Left", go.transform, new Vector3(-4 * k, 2, 0)).transform;
 		ship.right = Obj("Right", go.transform, new Vector3(4 * k, 2, 0)).transform;
 		Cannon("Cannon L", ship.left, -90);
 		Cannon("Cannon R", ship.right, 90);
 		ship.clips = new[] { new AudioClip("creak") };
-		boat.enterButton = Obj("EnterButton", go.transform);
+		boat.enterButton = TapZone(Obj("EnterButton", go.transform, new Vector3(0, 3, -6 * k)), new Vector3(2, 4, 2), boat.Enter).gameObject;
 		boat.exitButton = Obj("ExitButton", go.transform);
 		boat.inVehiclePosition = Obj("Helm", go.transform, new Vector3(0, 3, -6 * k)).transform;
 		boat.outVehiclePosition = Obj("Exit", go.transform, new Vector3(0, 3, -4 * k)).transform;
-		boat.enterTheShipTrigger = Obj("EnterTheShip", go.transform);
+		// The way back aboard from the water, at the waterline around the hull.
+		boat.enterTheShipTrigger = TapZone(Obj("EnterTheShip", go.transform, new Vector3(0, -1, 0)), new Vector3(10, 2, 20) * k, boat.ReturnToShip).gameObject;
 		boat.enterTheShipTrigger.SetActive(false);
 		var bench = Obj("Workbench", go.transform, new Vector3(0, 3, 0));
 		var area = bench.AddComponent<CraftArea>();
@@ -526,10 +552,11 @@ public static class Scene
 		return bar;
 	}
 
-	static Storage Storage(string name, Transform parent, ItemType item)
+	static Storage Storage(string name, Transform parent, ItemType item, float x)
 	{
-		var s = Obj(name, parent, new Vector3(0, 3, 5)).AddComponent<Storage>();
+		var s = Obj(name, parent, new Vector3(x, 3, 5)).AddComponent<Storage>();
 		s.item = item;
+		TapZone(s.gameObject, new Vector3(1.2f, 4, 1.2f), s.TryGetItem);
 		return s;
 	}
 

@@ -103,12 +103,14 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// A cloth is worn in its slot and its stats are added (ClothController.Hit takes them back
+    /// Only what the backpack holds is equipped, fists aside. A cloth is worn in its slot and its stats are added (ClothController.Hit takes them back
     /// when it breaks); an occupied slot keeps its piece and adds nothing. Anything else is taken
     /// in hand as a weapon.
     /// </summary>
     public void Equip(ItemType type)
     {
+        if (type != ItemType.Fists && !InventoryBackpack.Instance.HaveItem(type))
+            return;
         ClothesStats cloth = ItemsSetup.Instance.GetStats(type) as ClothesStats;
         if (cloth != null)
         {

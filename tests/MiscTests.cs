@@ -64,9 +64,9 @@ public class MiscTests
 			Engine.Step();
 			Assert.False(panel.activeSelf);
 			Assert.Equal("Не загружены данные по Crosspromo и Youtube\n<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n0 - Anne (25) <color=red>100</color>\n1 - Jack (31) <color=red>80</color>\n", text.text);
-			ads.Reward();
+			TestScene.Press(GameObject.Find("ButtonReward"));
 			Assert.Equal("Reward\n", text.text);
-			ads.Restart();
+			TestScene.Press(GameObject.Find("ButtonRestart"));
 		}
 		finally { LANRIDORCloud.Folder = folder; }
 		Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
@@ -79,7 +79,7 @@ public class MiscTests
 		TestScene.Load();
 		Scenes();
 		SceneManager.LoadScene(0);
-		Scene.Obj("Swaper").AddComponent<SceneSwaper>().NextScene();
+		TestScene.Press("ButtonTestScreen");
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 		Assert.NotNull(Object.FindObjectOfType<TestAds>());
 		Scene.Obj("Swaper").AddComponent<SceneSwaper>().NextScene();

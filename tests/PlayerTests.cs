@@ -31,9 +31,15 @@ public class PlayerTests
 		var gc = GameController.Instance;
 		var pd = gc.playerData;
 		var cc = pd.clothController;
-		gc.Equip(ItemType.Hat);
-		gc.Equip(ItemType.Shirt);
-		gc.Equip(ItemType.Hat);
+		TestScene.Press("ButtonInventory");
+		TestScene.Press("ButtonEquip Hat");
+		Assert.Empty(cc.weared); // none in the bag
+		gc.LootTheItem(ItemType.Hat, 1, true);
+		gc.LootTheItem(ItemType.Shirt, 1, true);
+		TestScene.Press("ButtonEquip Hat");
+		TestScene.Press("ButtonEquip Shirt");
+		TestScene.Press("ButtonEquip Hat");
+		TestScene.Press("ButtonClose");
 		Assert.Equal(new float[] { 130, 110, 105, 22 }, new[] { pd.healthMax, pd.energyMax, pd.warmMax, pd.bagSlots });
 		Assert.Equal(0.4f, cc.coldResistance, 3);
 		Assert.Equal(0.72f, cc.warmResistance, 3);
@@ -55,13 +61,13 @@ public class PlayerTests
 	{
 		TestScene.Load();
 		var gc = GameController.Instance;
-		var bench = ShipsController.Instance.playerShip.GetComponentInChildren<ButtonTrigger>();
+		var bench = ShipsController.Instance.playerShip.GetComponentInChildren<CraftArea>().GetComponent<ButtonTrigger>();
 		var cw = gc.craftwindow.GetComponent<CraftWindow>();
 		var bag = InventoryBackpack.Instance;
 		Pl.position = bench.transform.position;
 		Engine.Step();
 		Assert.True(bench.button.gameObject.activeSelf);
-		bench.button.triggers[0].callback.Invoke(null);
+		TestScene.Press("ButtonTap");
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(gc.craftwindow.activeSelf);
 		Assert.Equal(new[] { "Chest", "Wall" }, cw.shown.ConvertAll(r => r.name));
@@ -74,13 +80,14 @@ public class PlayerTests
 		cw.Show();
 		Engine.Step();
 		Assert.All(cw.container.GetComponentsInChildren<IngredientItem>(), r => Assert.Equal(Color.green, r.bgrImage.color));
-		cw.Craft(1);
-		cw.Craft(0);
+		TestScene.Press("ButtonCraft 1");
+		TestScene.Press("ButtonCraft 0");
 		Engine.Run(1);
 		Assert.Equal(0, bag.GetItemCount(ItemType.Chest));
 		Engine.Run(3);
 		Assert.Equal(new[] { 0, 1, 4, 0 }, new[] { bag.GetItemCount(ItemType.Wood), bag.GetItemCount(ItemType.Chest), bag.GetItemCount(ItemType.Stone), bag.GetItemCount(ItemType.Wall) });
-		gc.SetPause(false);
+		TestScene.Press("ButtonClose");
+		Assert.True(gc.playingPanel.activeSelf && !gc.inventoryPanel.activeSelf && Time.timeScale == 1);
 		Pl.position += Vector3.right * 10;
 		Engine.Step();
 		Assert.Equal(RecipeList.None, gc.playerData.recList);
@@ -91,7 +98,7 @@ public class PlayerTests
 	public void TapButtonHidesWhenLastColliderLeaves()
 	{
 		TestScene.Load();
-		var bench = ShipsController.Instance.playerShip.GetComponentInChildren<ButtonTrigger>();
+		var bench = ShipsController.Instance.playerShip.GetComponentInChildren<CraftArea>().GetComponent<ButtonTrigger>();
 		var other = Scene.Obj("Other", null, bench.transform.position);
 		other.tag = "Player";
 		Scene.Box(other, Vector3.one, false);
@@ -121,7 +128,9 @@ public class PlayerTests
 		var boat = ShipsController.Instance.playerShip.GetComponent<VehicleBoat>();
 		var rb = boat.GetComponent<Rigidbody>();
 		var start = boat.transform.position;
-		boat.Enter();
+		Pl.position = boat.enterButton.transform.position;
+		Engine.Step();
+		TestScene.Press("ButtonTap");
 		Assert.Equal(new[] { false, false, true, false, false, false }, new[] { gc.jumpButton.activeSelf, gc.ButtonAttack.activeSelf, gc.exitVehicleButton.activeSelf, wc.handAnimator.gameObject.activeSelf, wc.gunWeaponContainer.activeSelf, rb.isKinematic });
 		CrossPlatformInputManager.SetAxis("Vertical", 1);
 		CrossPlatformInputManager.SetAxis("Horizontal", 1);
@@ -135,10 +144,11 @@ public class PlayerTests
 		Engine.Step();
 		Assert.Same(island, boat.island);
 		Assert.True(boat.enterTheShipTrigger.activeSelf);
-		boat.Exit();
+		TestScene.Press("ButtonExitFromVehicle");
 		Assert.Equal(new[] { true, true, false, true, true, true }, new[] { gc.jumpButton.activeSelf, gc.ButtonAttack.activeSelf, gc.exitVehicleButton.activeSelf, wc.handAnimator.gameObject.activeSelf, wc.gunWeaponContainer.activeSelf, rb.isKinematic });
-		Pl.position = moor.transform.position;
-		boat.ReturnToShip();
+		Pl.position = boat.enterTheShipTrigger.transform.position;
+		Engine.Step();
+		TestScene.Press("ButtonTap");
 		boat.ReturnToShip();
 		Assert.True(Vector3.Distance(boat.outVehiclePosition.position, Pl.position) < 0.01f);
 		Assert.False(boat.enterTheShipTrigger.activeSelf);

@@ -27,10 +27,11 @@ public class ShipsTests
 
 	static void Swing(ItemType tool, Vector3 at)
 	{
+		G.LootTheItem(tool, 1, true);
 		G.Equip(tool);
 		G.pltr.position = Me.transform.position + at;
 		Engine.Run(0.1f);
-		G.weaponController.Attack();
+		TestScene.Press(G.ButtonAttack);
 	}
 
 	[Fact]
@@ -81,8 +82,10 @@ public class ShipsTests
 		TestScene.Load();
 		var e = Enemy(1, new Vector3(-60, 0, 0));
 		var root = S.ships[0];
-		Me.cannonballs.TryGetItem();
-		Me.cannonballs.TryGetItem();
+		G.pltr.position = Me.cannonballs.transform.position;
+		Engine.Step();
+		TestScene.Press("ButtonTap");
+		TestScene.Press("ButtonTap");
 		Assert.Contains("Journal: you already have this resource", Engine.Log);
 		Me.powder.TryGetItem();
 		Assert.Equal(4, Me.cannonballs.size);
@@ -136,7 +139,7 @@ public class ShipsTests
 		TestScene.Load();
 		var e = Enemy(2, new Vector3(0, 0, 30));
 		Enemy(1, new Vector3(60, 0, 0));
-		G.BoardNearestShip();
+		TestScene.Press("ButtonBoarding");
 		Assert.True(e.isBoarding);
 		Assert.Contains(G.pltr.position, e.spawnPoints.Select(p => p.position));
 		Assert.Empty(Me.crew);

@@ -66,7 +66,9 @@ public class WorldTests
 		bag.AddItem(ItemType.Wall, 1);
 		bag.AddItem(ItemType.Chest, 1);
 		Engine.Run(0.5f);
-		gc.PlaceBuilding(ItemType.Wall);
+		TestScene.Press("ButtonInventory");
+		TestScene.Press("ButtonPlace Wall");
+		TestScene.Press("ButtonClose");
 		Engine.Step();
 		var wall = Object.FindObjectsOfType<TreeController>().First(t => t.name == "Wall(Clone)");
 		Assert.False(bag.HaveItem(ItemType.Wall));
