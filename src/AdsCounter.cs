@@ -5,6 +5,7 @@ public class AdsCounter : MonoBehaviour
     private static AdsCounter _instance;
     public float lastHurtTimer = 0f;
     public float lastHurt = 0f;
+    int counter = 0;
     public static AdsCounter Instance
     {
         get
@@ -30,9 +31,9 @@ public class AdsCounter : MonoBehaviour
 
     public void ADSCounter (string type)
     {
-        int counter = 0;
         if (type == "hurt")
         {
+            counter++;
             if (counter != 0)
                 if (counter % 1 == 0)
                 {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Fired by the Torch: spends a cannonball and powder from the backpack and hits the first ship on
-/// its forward line within distance.
+/// its forward line within distance, but never the ship that carries it.
 /// </summary>
 public class Cannon : MonoBehaviour
 {
@@ -20,7 +20,7 @@ public class Cannon : MonoBehaviour
             if (Physics.Raycast(transform.position, transform.forward, out hit, distance))
             {
                 Ship ship = hit.collider.GetComponentInParent<Ship>();
-                if (ship != null)
+                if (ship != null && ship != GetComponentInParent<Ship>())
                 {
                     print("Cannon hit " + ship.name);
                     ship.Hit(damage);

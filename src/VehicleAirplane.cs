@@ -41,6 +41,7 @@ public class VehicleAirplane : MonoBehaviour
 		timer            =          5;
 		inAirplane       =      false;
 		
+		pltr.GetComponent<AudioSource>                	 ().enabled       			= true;
 		pltr.GetComponent<Rigidbody>                  	 ().useGravity       		= true;
 		pltr.GetComponent<FirstPersonController>		 ().m_UseHeadBob     		= true;
 		pltr.GetComponent<CharacterController> 			 ().enabled       			= true;

@@ -37,6 +37,7 @@ public class VehicleCar : MonoBehaviour
 	{
 		timer			=		5;
 		inCar=false;
+		pltr.GetComponent<AudioSource>                          ().enabled       = true;
 		pltr.GetComponent<Rigidbody>                            ().useGravity    = true;
 		pltr.GetComponent<FirstPersonController>				().m_UseHeadBob  = true;
 		btn.transform.localScale  							    = new Vector3(0,0,0);

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of every weapon and tool in the player's hand. TryAction runs BeforeAction, Action and
-/// AfterAction in turn; Action does the use (OnAction), wears the weapon (BreakWeapon) and shows
-/// its state (UpdateInterface).
+/// Base of every weapon and tool in the player's hand. TryAction runs BeforeAction and Action;
+/// Action does the use (OnAction), wears the weapon (BreakWeapon), shows its state
+/// (UpdateInterface) and ends with AfterAction.
 /// </summary>
 public class Weapon : MonoBehaviour
 {
@@ -70,7 +70,6 @@ public class Weapon : MonoBehaviour
             return;
         BeforeAction();
         Action();
-        AfterAction();
     }
 
     public virtual void BeforeAction()
@@ -83,6 +82,7 @@ public class Weapon : MonoBehaviour
         successfulAttack = OnAction();
         BreakWeapon();
         UpdateInterface();
+        AfterAction();
     }
 
     /// <summary>

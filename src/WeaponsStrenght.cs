@@ -47,6 +47,7 @@ public class WeaponsStrenght : MonoBehaviour
                 if (current.durability <= 0f)
                 {
                     current.isEnchanted = false;
+                    itcurrent = current.itemType;
                     flag = true;
                     t = 1f;
                 }
@@ -59,14 +60,15 @@ public class WeaponsStrenght : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets durability so the next item of this type starts full, then equips fists, consumes the
-    /// item and logs the break.
+    /// Resets durability so the next item of this type starts full, then equips fists if it is in
+    /// hand, consumes the item and logs the break.
     /// </summary>
     void BreakWeapon(ItemType it)
     {
-        Weapon current = WeaponController.Instance.currentWeapon;
+        Weapon current = WeaponController.Instance.weapons.Find(w => w.itemType == it);
         current.durability = current.durabilityMax;
-        GameController.Instance.Equip(ItemType.Fists);
+        if (WeaponController.Instance.currentWeaponType == it)
+            GameController.Instance.Equip(ItemType.Fists);
         GameController.Instance.ConsumeItem(it);
         LootJournal.Instance.AddText(it.ToString() + " is broken", ItemsSetup.Instance.GetItemSprite(it));
         flag = false;
@@ -74,13 +76,13 @@ public class WeaponsStrenght : MonoBehaviour
 
     public void Update()
     {
-        // Counts down the second set in Breaking, then breaks the weapon now held.
+        // Counts down the second set in Breaking, then breaks the weapon that wore out.
         if(flag == true)
         {
             t -= Time.deltaTime;
             if (t < 0f)
             {
-                BreakWeapon(GameController.Instance.weaponController.currentWeaponType);
+                BreakWeapon(itcurrent);
             }
         }
     }

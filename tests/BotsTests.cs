@@ -37,7 +37,7 @@ public class BotsTests
 		bot.canvas.SetActive(true);
 		Engine.Run(1.5f);
 		Assert.Equal(97, p.healthCurrent);
-		Assert.Contains("adsCounter: hurt 0", Engine.Log);
+		Assert.Contains("adsCounter: hurt 1", Engine.Log);
 		Engine.Run(1.6f);
 		Assert.Equal(94, p.healthCurrent);
 		wc.Attack();

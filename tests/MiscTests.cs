@@ -28,6 +28,10 @@ public class MiscTests
 		Assert.Equal(n, Intervals());
 		Engine.Run(0.2f);
 		Assert.Equal(n + 1, Intervals());
+		Engine.Run(355);
+		GameController.Instance.playerData.ChangeHealth(-1, false);
+		Engine.Run(5);
+		Assert.Equal(n + 1, Intervals());
 	}
 
 	[Fact]

@@ -163,6 +163,7 @@ public class PlayerTests
 		Assert.True(Vector3.Distance(car.playerPlace.position, Pl.position) < 0.01f);
 		CrossPlatformInputManager.SetAxis("Vertical", 0);
 		car.SetInCarFalse();
+		Assert.True(Pl.GetComponent<AudioSource>().enabled);
 		Assert.Equal(Vector3.zero, btn.localScale);
 		for (int i = 0; i < 2; i++)
 		{
@@ -191,6 +192,7 @@ public class PlayerTests
 		Assert.True(plane.transform.position.y > y + 0.01f);
 		Assert.InRange(plane.transform.eulerAngles.y, 20, 60);
 		plane.SetInCarFalse();
+		Assert.True(Pl.GetComponent<AudioSource>().enabled);
 		Assert.True(Pl.GetComponent<CharacterController>().enabled);
 		Assert.True(Pl.GetComponent<Rigidbody>().useGravity);
 	}

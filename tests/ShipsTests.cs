@@ -115,6 +115,18 @@ public class ShipsTests
 	}
 
 	[Fact]
+	public void CannonSparesOwnShip()
+	{
+		TestScene.Load();
+		var cannon = Me.GetComponentsInChildren<Cannon>()[0];
+		Me.crew[0].transform.position = cannon.transform.position + cannon.transform.forward * 3;
+		G.LootTheItem(ItemType.Cannonball, 1, true);
+		G.LootTheItem(ItemType.Powder, 1, true);
+		cannon.Shoot();
+		Assert.Equal(Me.healthMax, Me.healthCurrent);
+	}
+
+	[Fact]
 	public void HammerAndOwnShipSinking()
 	{
 		TestScene.Load();

@@ -89,6 +89,31 @@ public class WeaponsTests
 	}
 
 	[Fact]
+	public void DryFireReloadsOnce()
+	{
+		TestScene.Load();
+		Hold<Firearm>(ItemType.Pistol);
+		wc.Attack();
+		gc.LootTheItem(ItemType.Bullet, 2, true);
+		wc.Attack();
+		Assert.Equal(1, bag.GetItemCount(ItemType.Bullet));
+	}
+
+	[Fact]
+	public void WornWeaponBreaks()
+	{
+		TestScene.Load();
+		var knife = Hold<MeleeWeapon>(ItemType.Knife);
+		knife.durability = 1;
+		wc.Attack();
+		var axe = Hold<MeleeWeapon>(ItemType.Axe);
+		Engine.Run(1.1f);
+		Assert.Same(axe, wc.currentWeapon);
+		Assert.True(bag.HaveItem(ItemType.Axe) && !bag.HaveItem(ItemType.Knife));
+		Assert.Equal(100, knife.durability);
+	}
+
+	[Fact]
 	public void Bow()
 	{
 		TestScene.Load();
