@@ -86,11 +86,6 @@ public class BotSpawnPoint : MonoBehaviour
 			bots[i].chance = Mathf.CeilToInt((float)bots[i].chance / (float)total * 100) + sum;
 			sum = bots[i].chance;
 		}
-
-		// Each recalculation also tries a spawn, so Start can create a bot once per list and then
-		// once more.
-		BotList templist = GetCurrentBotList();
-		CreateBot(templist);
 	}
 
 	void Update()

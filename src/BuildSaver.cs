@@ -109,6 +109,8 @@ public class BuildSaver : MonoBehaviour
 
     public void SaveAllBuilds()
     {
+        // Positions are kept relative to the centre tile, as tiles are saved around the player's.
+        Vector3 centre = WorldController.Instance.parts.Find(p => p.dx == 0 && p.dy == 0).transform.position;
         for (int i = 0; i < builds.Length; i++)
         {
             // Every slot writes its type, including empty ones, so loading can tell an empty slot
@@ -116,9 +118,9 @@ public class BuildSaver : MonoBehaviour
             PlayerPrefs.SetString("bd" + i + "t", builds[i].it.ToString());
             if (builds[i].it != ItemType.Fists)
             {
-                PlayerPrefs.SetFloat("bd" + i + "x", builds[i].G_O.transform.position.x);
+                PlayerPrefs.SetFloat("bd" + i + "x", builds[i].G_O.transform.position.x - centre.x);
                 PlayerPrefs.SetFloat("bd" + i + "y", builds[i].G_O.transform.position.y);
-                PlayerPrefs.SetFloat("bd" + i + "z", builds[i].G_O.transform.position.z);
+                PlayerPrefs.SetFloat("bd" + i + "z", builds[i].G_O.transform.position.z - centre.z);
                 PlayerPrefs.SetFloat("bd" + i + "a", builds[i].G_O.transform.rotation.eulerAngles.x);
                 PlayerPrefs.SetFloat("bd" + i + "b", builds[i].G_O.transform.rotation.eulerAngles.y);
                 PlayerPrefs.SetFloat("bd" + i + "c", builds[i].G_O.transform.rotation.eulerAngles.z);
@@ -147,6 +149,7 @@ public class BuildSaver : MonoBehaviour
         // The value just read is thrown away; loading refills slots from 0 through AddBuild, so
         // slot indexes shift.
         currentNum = 0;
+        Vector3 centre = WorldController.Instance.parts.Find(p => p.dx == 0 && p.dy == 0).transform.position;
 
         for (int i = 0; i < builds.Length; i++)
         {
@@ -154,7 +157,7 @@ public class BuildSaver : MonoBehaviour
             {
                 if (PlayerPrefs.GetString("bd" + i + "t") != ItemType.Fists.ToString())
                 {
-                    GameObject g = Instantiate(ItemsSetup.Instance.GetPrefab(PlayerPrefs.GetString("bd" + i + "t")), new Vector3(PlayerPrefs.GetFloat("bd" + i + "x"),
+                    GameObject g = Instantiate(ItemsSetup.Instance.GetPrefab(PlayerPrefs.GetString("bd" + i + "t")), centre + new Vector3(PlayerPrefs.GetFloat("bd" + i + "x"),
                     PlayerPrefs.GetFloat("bd" + i + "y"), PlayerPrefs.GetFloat("bd" + i + "z")), Quaternion.Euler(PlayerPrefs.GetFloat("bd" + i + "a"),
                     PlayerPrefs.GetFloat("bd" + i + "b"), PlayerPrefs.GetFloat("bd" + i + "c")));
                     AddBuild(ItemsSetup.Instance.GetType(PlayerPrefs.GetString("bd" + i + "t")), g.transform);

@@ -17,11 +17,12 @@ public class EnemyShip : MonoBehaviour
 
     /// <summary>
     /// Called by the boardingTrigger with the ship it reached: the player's ship is boarded by
-    /// this enemy's ship, once, as BoardingShip turns the trigger off.
+    /// this enemy's ship, once, as BoardingShip turns the trigger off, and not while a boarding is
+    /// under way (its texts are shown).
     /// </summary>
     public void Reach(Ship ship)
     {
-        if (ship == player && boardingTrigger.activeSelf)
+        if (ship == player && boardingTrigger.activeSelf && !GameController.Instance.boardingObject.activeSelf)
         {
             print(name + " boards " + ship.name);
             player.BoardingShip(GetComponentInChildren<Ship>());

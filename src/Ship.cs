@@ -377,8 +377,9 @@ public class Ship : MonoBehaviour, BotInformer
         }
 
         GameController pc = GameController.Instance;
-        // Assumes boardingFrom has been set by BoardingShip; a bot dying before any boarding would
-        // reach this with it unset.
+        // The texts are only updated once a boarding has set boardingFrom.
+        if (boardingFrom == null)
+            return;
         if (boardingFrom.isPlayerShip)
         {
             pc.boardingPlayerAllyText.text = this.assaultTeam.Count.ToString();

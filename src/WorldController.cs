@@ -155,12 +155,14 @@ public class WorldController : MonoBehaviour
             // move of dx = 1, a tile at -1 goes to -2 and is moved back to +1.
             if ( Mathf.Abs(part.dx) >= 2 || Mathf.Abs(part.dy) >= 2 )
             {
+                int wx = Mathf.Abs(part.dx) >= 2 ? dx : 0;
+                int wy = Mathf.Abs(part.dy) >= 2 ? dy : 0;
                 part.Clean();
                 // The extra 25 keeps a position lying just below a tile edge in its own tile. For
                 // x = -400 and dx = 1 this gives floor(2.0625) * 400 = 800.
-                part.transform.position = new Vector3(Mathf.Floor( (part.transform.position.x + 25.0f)/GRID_SIZE + dx*3)*GRID_SIZE, 0.0f, Mathf.Floor( (part.transform.position.z + 25.0f) / GRID_SIZE + dy*3)*GRID_SIZE);
-                part.dx += dx * 3;
-                part.dy += dy * 3;
+                part.transform.position = new Vector3(Mathf.Floor( (part.transform.position.x + 25.0f)/GRID_SIZE + wx*3)*GRID_SIZE, 0.0f, Mathf.Floor( (part.transform.position.z + 25.0f) / GRID_SIZE + wy*3)*GRID_SIZE);
+                part.dx += wx * 3;
+                part.dy += wy * 3;
                 part.Generate();
             }
         }

@@ -152,6 +152,20 @@ public class BotsTests
 	}
 
 	[Fact]
+	public void SpawnFromLevelListNotFirst()
+	{
+		Load();
+		var sp = Scene.SpawnPoint("Point", null, Q + new Vector3(0, 0, 100), DayTime.Day, Prefab(BotAggressiveness.Calm, 0));
+		var lists = (System.Collections.IList)typeof(BotSpawnPoint).GetField("botLists", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sp);
+		var low = System.Activator.CreateInstance(lists[0].GetType(), true);
+		Scene.Set(low, "bots", System.Activator.CreateInstance(lists[0].GetType().GetField("bots").FieldType));
+		Scene.Set(low, "maxPlayerLevel", 0);
+		lists.Insert(0, low);
+		Engine.Step();
+		Assert.Single(sp.currentBots);
+	}
+
+	[Fact]
 	public void IslandGuards()
 	{
 		var p = Load();

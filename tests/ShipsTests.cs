@@ -127,6 +127,29 @@ public class ShipsTests
 	}
 
 	[Fact]
+	public void CrewmanDiesBeforeBoarding()
+	{
+		TestScene.Load();
+		var e = Enemy(1, new Vector3(60, 0, 0));
+		int n = e.crew.Count;
+		Kill(new[] { e.crew[0] });
+		Assert.Equal(n - 1, e.crew.Count);
+	}
+
+	[Fact]
+	public void NoSecondBoarding()
+	{
+		TestScene.Load();
+		var e2 = Enemy(2, new Vector3(0, 0, 200));
+		Enemy(1, new Vector3(10, 0, 0));
+		Engine.Step();
+		Assert.True(Me.isBoarding);
+		Enemy(2, new Vector3(-10, 0, 0));
+		Engine.Step();
+		Assert.NotEmpty(e2.crew);
+	}
+
+	[Fact]
 	public void HammerAndOwnShipSinking()
 	{
 		TestScene.Load();

@@ -50,6 +50,18 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void DiagonalMoveWrapsEachAxis()
+	{
+		TestScene.Load(1);
+		Engine.Run(2);
+		GameController.Instance.pltr.position = new Vector3(420, 1, 420);
+		Engine.Run(0.1f);
+		Assert.Equal(9, W.parts.Select(p => p.dx * 3 + p.dy).Distinct().Count());
+		Assert.All(W.parts, p => Assert.True(Mathf.Abs(p.dx) <= 1 && Mathf.Abs(p.dy) <= 1));
+		Assert.All(W.parts, p => Assert.Equal(new Vector3(400 + p.dx * 400, 0, 400 + p.dy * 400), p.transform.position));
+	}
+
+	[Fact]
 	public void ResourcesDrawnByWeight()
 	{
 		TestScene.Load(1);
@@ -84,12 +96,14 @@ public class WorldTests
 		Assert.Equal(at, chest.transform.position, new Near());
 		chest.loot[0].item = ItemType.Cannonball;
 		chest.loot[0].minCount = chest.loot[0].maxCount = 9;
+		gc.pltr.position += new Vector3(400, 0, 0);
+		Engine.Run(0.1f);
 
 		Restart(2);
 		Engine.Run(0.5f);
 		Assert.Null(GameObject.Find("Wall(Clone)"));
 		var back = Object.FindObjectsOfType<Chest>().Single(c => c.name == "Chest(Clone)");
-		Assert.Equal(at, back.transform.position, new Near());
+		Assert.Equal(at - new Vector3(400, 0, 0), back.transform.position, new Near());
 		Assert.Equal(90, back.transform.rotation.eulerAngles.y, 2);
 		gc = GameController.Instance;
 		gc.pltr.position = back.transform.position;
