@@ -36,7 +36,7 @@ public class BotsTests
 		bot.canvas.SetActive(true);
 		Engine.Run(1.5f);
 		Assert.Equal(97, p.healthCurrent);
-		Assert.Contains("adsCounter: hurt 0", Engine.Log);
+		Assert.Contains("adsCounter: hurt 1", Engine.Log);
 		Engine.Run(1.6f);
 		Assert.Equal(94, p.healthCurrent);
 		wc.Attack();
@@ -148,6 +148,20 @@ public class BotsTests
 		Object.Destroy(bot);
 		Engine.Run(30);
 		Assert.True(Assert.Single(sp.currentBots) != null);
+	}
+
+	[Fact]
+	public void SpawnFromLevelListNotFirst()
+	{
+		Load();
+		var sp = Scene.SpawnPoint("Point", null, Q + new Vector3(0, 0, 100), DayTime.Day, Prefab(BotAggressiveness.Calm, 0));
+		var lists = (System.Collections.IList)typeof(BotSpawnPoint).GetField("botLists", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sp);
+		var low = System.Activator.CreateInstance(lists[0].GetType(), true);
+		Scene.Set(low, "bots", System.Activator.CreateInstance(lists[0].GetType().GetField("bots").FieldType));
+		Scene.Set(low, "maxPlayerLevel", 0);
+		lists.Insert(0, low);
+		Engine.Step();
+		Assert.Single(sp.currentBots);
 	}
 
 	[Fact]
