@@ -202,12 +202,15 @@ namespace UnityEngine
 			var rbs = new List<Rigidbody>();
 			foreach (var c in Engine.colliders) if (Valid(c)) { cs.Add(c); bs.Add(c.bounds); rbs.Add(c.attachedRigidbody); }
 			var now = new HashSet<(Collider, Collider)>();
+			// Intersects' test along x first, on plain arrays: most pairs fail it, and this is cheap.
+			var cx = bs.ConvertAll(b => b.center.x).ToArray();
+			var ex = bs.ConvertAll(b => b.extents.x).ToArray();
 			for (int i = 0; i < cs.Count; i++)
 			{
 				if (!cs[i].isTrigger) continue;
 				for (int j = 0; j < cs.Count; j++)
 				{
-					if (i == j || (cs[j].isTrigger && j < i) || cs[i].go == cs[j].go || (rbs[i] != null && ReferenceEquals(rbs[i], rbs[j]))) continue;
+					if (Math.Abs(cx[i] - cx[j]) > ex[i] + ex[j] || i == j || (cs[j].isTrigger && j < i) || cs[i].go == cs[j].go || (rbs[i] != null && ReferenceEquals(rbs[i], rbs[j]))) continue;
 					if (bs[i].Intersects(bs[j])) now.Add(cs[i].id < cs[j].id ? (cs[i], cs[j]) : (cs[j], cs[i]));
 				}
 			}
