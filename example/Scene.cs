@@ -110,6 +110,11 @@ public static class Scene
 		var cam = Obj("Main Camera", player.transform, new Vector3(0, 0.8f, 0));
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
+		// A second collider tagged Player for the world's tiles: it stays on while a vehicle turns the
+		// CharacterController off. It sits below the player, out of the zones that would count it twice.
+		var probe = Obj("WorldProbe", player.transform, Vector3.down * 10);
+		probe.tag = "Player";
+		Box(probe, Vector3.one, true);
 
 		var water = Obj("Water");
 		water.layer = LayerMask.NameToLayer("Water");
@@ -180,9 +185,13 @@ public static class Scene
 		cw.cooldown.cooldown.SetActive(false);
 		cw.cooldown.cooldownArrow.SetActive(false);
 		cw.recipes = new[] {
-			new CraftingRecipe { name = "Torch", recList = RecipeList.Hands, result = ItemType.Torch, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 2 } }, needItems = new ItemType[0], craftTime = 1 },
+			new CraftingRecipe { name = "Torch", recList = RecipeList.Campfire, result = ItemType.Torch, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 2 } }, needItems = new ItemType[0], craftTime = 1 },
 			new CraftingRecipe { name = "Chest", recList = RecipeList.Workbench, result = ItemType.Chest, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 5 } }, needItems = new[] { ItemType.Hammer }, craftTime = 2 },
 			new CraftingRecipe { name = "Wall", recList = RecipeList.Workbench, result = ItemType.Wall, resultCount = 2, ingredients = new[] { new CraftingIngredient { type = ItemType.Stone, count = 4 } }, needItems = new ItemType[0], LvlNeed = 2 },
+			new CraftingRecipe { name = "Hammer", recList = RecipeList.Workbench, result = ItemType.Hammer, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 2 }, new CraftingIngredient { type = ItemType.Stone, count = 1 } }, needItems = new ItemType[0] },
+			new CraftingRecipe { name = "Axe", recList = RecipeList.Workbench, result = ItemType.Axe, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 2 }, new CraftingIngredient { type = ItemType.Stone, count = 2 } }, needItems = new ItemType[0] },
+			new CraftingRecipe { name = "Bow", recList = RecipeList.Workbench, result = ItemType.Bow, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 3 } }, needItems = new ItemType[0] },
+			new CraftingRecipe { name = "Arrow", recList = RecipeList.Workbench, result = ItemType.Arrow, resultCount = 5, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 1 } }, needItems = new ItemType[0], craftTime = 1 },
 		};
 		gc.craftwindow.SetActive(false);
 
@@ -239,12 +248,13 @@ public static class Scene
 			Item(ItemType.Knife, "Knife"), Item(ItemType.Axe, "Axe"), Item(ItemType.Bullet, "Bullet"),
 			Item(ItemType.Arrow, "Arrow"), Item(ItemType.Wood, "Wood"), Item(ItemType.Stone, "Stone"),
 			Item(ItemType.Cannonball, "Cannonball"), Item(ItemType.Powder, "Powder"), Item(ItemType.Rum, "Rum"),
-			Item(ItemType.Hammer, "Hammer"), Item(ItemType.Torch, "Torch"),
+			Item(ItemType.Hammer, "Hammer"), Item(ItemType.Torch, "Torch"), Item(ItemType.Pistol, "Pistol"),
+			Item(ItemType.DoublePistol, "DoublePistol"), Item(ItemType.Bow, "Bow"), Item(ItemType.FishingRod, "FishingRod"),
 			Item(ItemType.Chest, "Chest", ChestPrefab()), Item(ItemType.Wall, "Wall", Resource("Wall", 10, new Loot { item = ItemType.Stone, minCount = 2, maxCount = 2 })),
 		};
 		items.clothes = new[] {
-			new ClothesStats { type = ItemType.Hat, itemName = "Hat", slot = Slot.head, DurabilityMax = 1, warmResistance = 0.8f, coldResistance = 0.5f, damageResistance = 0.1f, AddHealth = 10, AddWarm = 5 },
-			new ClothesStats { type = ItemType.Shirt, itemName = "Shirt", slot = Slot.body, DurabilityMax = 1, warmResistance = 0.9f, coldResistance = 0.8f, damageResistance = 0.2f, AddHealth = 20, AddEnergy = 10, BagSlotAdd = 2 },
+			new ClothesStats { type = ItemType.Hat, itemName = "Hat", sprite = new Sprite(), slot = Slot.head, DurabilityMax = 1, warmResistance = 0.8f, coldResistance = 0.5f, damageResistance = 0.1f, AddHealth = 10, AddWarm = 5 },
+			new ClothesStats { type = ItemType.Shirt, itemName = "Shirt", sprite = new Sprite(), slot = Slot.body, DurabilityMax = 1, warmResistance = 0.9f, coldResistance = 0.8f, damageResistance = 0.2f, AddHealth = 20, AddEnergy = 10, BagSlotAdd = 2 },
 		};
 		systems.AddComponent<InventoryBackpack>();
 		systems.AddComponent<ClothController>().armorStats = Label("Armor", gc.playingPanel.transform);
@@ -271,11 +281,37 @@ public static class Scene
 			new WorldController.Resource { name = "Tree", p = 3, prefab = Resource("Tree", 10, new Loot { item = ItemType.Wood, minCount = 1, maxCount = 3, chance = 50 }) },
 			new WorldController.Resource { name = "Rock", p = 1, prefab = Resource("Rock", 20, new Loot { item = ItemType.Stone, minCount = 1, maxCount = 2, chance = 50 }) },
 		};
+		world.resources[1].prefab.GetComponent<TreeController>().skill = Skills.Mining;
 		var boar = BotPrefab("Boar", BotType.Animal, BotAggressiveness.Aggressive, 20, 3);
 		var deer = BotPrefab("Deer", BotType.Animal, BotAggressiveness.Weak, 15, 1);
-		world.islands = new[] { IslandPrefab("Island 0", gc.ritateBots[0]), IslandPrefab("Island 1", gc.deadBots[0]) };
+		world.islands = new[] {
+			IslandPrefab("Island 0", gc.ritateBots[0], new Loot { item = ItemType.Pistol }, new Loot { item = ItemType.Knife }, new Loot { item = ItemType.Hat }),
+			IslandPrefab("Island 1", gc.deadBots[0], new Loot { item = ItemType.DoublePistol }, new Loot { item = ItemType.FishingRod }, new Loot { item = ItemType.Shirt }),
+		};
 		// Wildlife lives off the islands: every bot spawned under an island is one of its guards.
 		SpawnPoint("Wildlife", null, Start + new Vector3(0, 0, -120), DayTime.Day, boar, deer);
+
+		// Land beside the ship's deck: a car and an airplane with ground under their wheels, and a cliff
+		// with a ladder. The vehicles find their exit button by name at Awake, and Find skips the HUD's
+		// inactive one: theirs is active, hidden by scale as their code hides it.
+		var land = Obj("Land", null, Start + new Vector3(22, 1, 0));
+		Box(land, new Vector3(30, 2, 40), false);
+		var car = Vehicle<VehicleCar>("Car", land.transform, new Vector3(-5, 2, -10));
+		var plane = Vehicle<VehicleAirplane>("Airplane", land.transform, new Vector3(-5, 2, 10));
+		Button("ButtonExitFromVehicle", gui.transform, car.SetInCarFalse, plane.SetInCarFalse).transform.localScale = Vector3.zero;
+		Box(Obj("Cliff", land.transform, new Vector3(8, 4, 0)), new Vector3(6, 6, 6), false);
+		var ladder = Obj("Ladder", land.transform, new Vector3(4, 2, 0)).AddComponent<Ladder>();
+		ladder.travelTime = 2;
+		ladder.downPoint = TapZone(Obj("Down", ladder.transform), Vector3.one * 2, () => ladder.StartTravel(false)).transform;
+		ladder.upPoint = TapZone(Obj("Up", ladder.transform, new Vector3(4, 6, 0)), Vector3.one * 2, () => ladder.StartTravel(true)).transform;
+		Box(Obj("SwimBarrier", null, Start + new Vector3(-30, 0, 0)), new Vector3(10, 8, 60), true).gameObject.AddComponent<WaterSwimBarrier>();
+		Obj("Fish", null, Start + new Vector3(-15, -1, 20)).AddComponent<BotSimpleFish>();
+		Obj("Buoy", null, Start + new Vector3(-10, 0, -20)).AddComponent<SimpleRotate>();
+		// The HUD's arrow shows the way to the land: its pointer turns to it.
+		var arrow = Obj("HomeArrow", gc.playingPanel.transform).AddComponent<CameraPointer>();
+		arrow.cameraPointer = Obj("HomeMark", gc.playingPanel.transform).transform;
+		arrow.pointer = Obj("Pointer", player.transform).AddComponent<Pointer>().transform;
+		arrow.pointer.gameObject.AddComponent<AutoRotate>().target = land.transform;
 
 		// Ships
 		var ships = Obj("Ships").AddComponent<ShipsController>();
@@ -399,7 +435,7 @@ public static class Scene
 		return go;
 	}
 
-	static GameObject IslandPrefab(string name, GameObject guard)
+	static GameObject IslandPrefab(string name, GameObject guard, params Loot[] loot)
 	{
 		var go = Engine.Prefab(name);
 		Box(go, new Vector3(40, 2, 40), false, new Vector3(0, -1, 0));
@@ -415,16 +451,35 @@ public static class Scene
 		};
 		island.closedChest = Obj("ClosedChest", go.transform, new Vector3(0, 0, 12));
 		var chest = Obj("Chest", go.transform, new Vector3(0, 0, 12)).AddComponent<Chest>();
-		chest.loot = new List<Loot> { new Loot { item = ItemType.Cannonball, minCount = 2, maxCount = 5, chance = 50 } };
+		chest.loot = new List<Loot>(loot) { new Loot { item = ItemType.Cannonball, minCount = 2, maxCount = 5, chance = 50 } };
 		island.chest = chest;
 		var mooring = Obj("Mooring", go.transform, new Vector3(0, 0, 30));
 		Box(mooring, new Vector3(20, 10, 20), true);
 		mooring.AddComponent<IslandTrigger>();
 		var fire = Obj("Campfire", go.transform, new Vector3(-10, 0, 10));
-		Box(fire, new Vector3(6, 4, 6), true);
+		var area = fire.AddComponent<CraftArea>();
+		area.recList = RecipeList.Campfire;
+		TapZone(fire, new Vector3(6, 4, 6), area.Activate);
 		fire.AddComponent<CampfireZone>();
 		fire.AddComponent<WarmChanger>().warmValue = 2;
 		fire.AddComponent<CraftingObject>().currentType = ItemType.Torch;
+		var birds = Obj("Birds", go.transform, new Vector3(0, 8, 0)).AddComponent<TimedSound>();
+		birds.clipName = "bird";
+		birds.minTime = 5;
+		birds.maxTime = 20;
+		birds.distance = 60;
+		// BotController's border: leaving the botBorder over the island starts a bot's stray count, and
+		// Water-layer strips along its shores turn it round. Both stand above the ground, on what walks on it.
+		var border = Obj("BotBorder", go.transform, Vector3.up * 2);
+		border.tag = "botBorder";
+		Box(border, new Vector3(40, 3, 40), true);
+		for (int i = 0; i < 4; i++)
+		{
+			var shore = Obj("Shore", go.transform, Quaternion.Euler(0, i * 90, 0) * new Vector3(0, 2, 22));
+			shore.transform.localRotation = Quaternion.Euler(0, i * 90, 0);
+			shore.layer = LayerMask.NameToLayer("Water");
+			Box(shore, new Vector3(41, 3, 2), true);
+		}
 		return go;
 	}
 
@@ -434,6 +489,7 @@ public static class Scene
 		var go = Obj(name, parent, position);
 		go.AddComponent<MeshFilter>();
 		go.AddComponent<MeshRenderer>();
+		go.AddComponent<EditorSpawnPoint>().color = Color.red;
 		var sp = go.AddComponent<BotSpawnPoint>();
 		sp.dayTimeSpawn = day;
 		var listType = typeof(BotSpawnPoint).GetNestedType("BotList", BindingFlags.NonPublic);
@@ -451,11 +507,28 @@ public static class Scene
 		Set(list, "bots", bots);
 		Set(list, "maxPlayerLevel", 100);
 		Set(list, "timer", 5f);
-		Set(list, "maxBotsInSpawnPoint", 2);
+		Set(list, "maxBotsInSpawnPoint", parent != null ? 1 : 2); // one guard on each island point
 		var lists = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(listType));
 		lists.Add(list);
 		Set(sp, "botLists", lists);
 		return sp;
+	}
+
+	// A car or an airplane: a trigger to board by walking in, its seat and a wheel above the ground. The
+	// stand-in's bodies do not collide, so no gravity pulls it through the ground.
+	static T Vehicle<T>(string name, Transform parent, Vector3 position) where T : MonoBehaviour
+	{
+		var go = Obj(name, parent, position);
+		var rb = go.AddComponent<Rigidbody>();
+		rb.useGravity = false;
+		rb.drag = 1;
+		Box(go, new Vector3(2, 2, 4), true);
+		var v = go.AddComponent<T>();
+		Set(v, "wheel", Obj("Wheel", go.transform, Vector3.down * 0.5f).transform);
+		Set(v, "playerPlace", Obj("Seat", go.transform).transform);
+		Set(v, "speed", 10f);
+		Set(v, "speedRot", 50f);
+		return v;
 	}
 
 	static GameObject ShipPrefab(int size)
@@ -472,6 +545,7 @@ public static class Scene
 		level.deepValue = 3;
 		var boat = go.GetComponent<VehicleBoat>();
 		var ship = go.AddComponent<Ship>();
+		ship.size = (ShipSize)size;
 		var hull = Obj("Hull", go.transform);
 		hull.AddComponent<MeshFilter>();
 		ship.meshRenderer = hull.AddComponent<MeshRenderer>();

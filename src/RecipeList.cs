@@ -1,7 +1,6 @@
 public enum RecipeList
 {
     None,
-    Hands,
     Campfire,
     Workbench
 }

@@ -82,7 +82,7 @@ public class BotsTests
 	public void Motion()
 	{
 		Load();
-		var fish = Scene.Obj("Fish", null, Q + new Vector3(0, 0, 30)).AddComponent<BotSimpleFish>();
+		var fish = Object.FindObjectOfType<BotSimpleFish>();
 		var start = fish.transform.position;
 		float far = 0;
 		for (int i = 0; i < 1500; i++)
@@ -94,9 +94,7 @@ public class BotsTests
 		var bot = Bot(Q + new Vector3(-30, 0, 30), BotAggressiveness.Calm);
 		Engine.Step();
 		float yaw = bot.transform.eulerAngles.y;
-		var sea = Scene.Obj("Sea", null, bot.transform.position);
-		sea.layer = LayerMask.NameToLayer("Water");
-		Scene.Box(sea, Vector3.one * 3, true);
+		Object.Instantiate(WorldController.Instance.islands[0], bot.transform.position - new Vector3(0, 1, 22), Quaternion.identity); // its shore at the bot
 		Engine.Step();
 		Assert.InRange((bot.transform.eulerAngles.y - yaw + 360) % 360, 179.5f, 180.5f);
 	}
@@ -161,6 +159,11 @@ public class BotsTests
 		var guards = Object.FindObjectsOfType<BotController>().Where(b => b.informer == (BotInformer)isl).ToList();
 		Assert.True(isl.numberOfBots == 2 && guards.Count == 2 && isl.chest.money == 50);
 		Assert.All(guards, g => Assert.StartsWith("Pirate", g.name));
+		Engine.Run(30);
+		Assert.Equal(guards, Object.FindObjectsOfType<BotController>().Where(b => b.informer == (BotInformer)isl));
+		guards[0].transform.position += new Vector3(0, 0, 40); // off the island: out of its border
+		Engine.Run(3.5f);
+		Assert.DoesNotContain(guards[0].gameObject, BotSpawnPoint.allBots);
 		foreach (var g in guards)
 		{
 			Assert.True(isl.closedChest.activeSelf && !isl.chest.gameObject.activeSelf);
@@ -173,7 +176,7 @@ public class BotsTests
 		p.transform.position = isl.chest.transform.position;
 		Engine.Step();
 		Assert.Equal(money + 50, p.scores);
-		Assert.True(bag.GetItemCount(ItemType.Cannonball) >= balls + 2);
+		Assert.True(bag.GetItemCount(ItemType.Cannonball) >= balls + 2 && bag.HaveItem(ItemType.Pistol));
 	}
 
 	[Fact]

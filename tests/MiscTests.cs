@@ -167,7 +167,7 @@ public class MiscTests
 	[Fact]
 	public void Gizmos()
 	{
-		TestScene.Load();
+		Engine.Clear();
 		var a = Scene.Obj("A", null, new Vector3(1, 0, 0)).AddComponent<LineTo>();
 		a.tr = Scene.Obj("B", null, new Vector3(5, 0, 0)).transform;
 		a.color = Color.red;

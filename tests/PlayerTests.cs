@@ -6,24 +6,6 @@ public class PlayerTests
 {
 	static Transform Pl => GameController.Instance.pltr;
 
-	// The car's and the airplane's scene: their exit button (found by name at Awake, hidden by scale) and the vehicle.
-	static T Ride<T>(bool ground) where T : MonoBehaviour
-	{
-		var at = Pl.position + new Vector3(30, 10, 0);
-		Scene.Obj("ButtonExitFromVehicle", GameController.Instance.ScreenGameGUI.transform);
-		if (ground)
-			Scene.Box(Scene.Obj("Ground", null, at + Vector3.down), new Vector3(50, 1, 50), false);
-		var go = Scene.Obj(typeof(T).Name, null, at);
-		go.AddComponent<Rigidbody>().useGravity = false;
-		Scene.Box(go, new Vector3(2, 2, 4), true);
-		var v = go.AddComponent<T>();
-		Scene.Set(v, "wheel", go.transform);
-		Scene.Set(v, "playerPlace", Scene.Obj("Seat", go.transform).transform);
-		Scene.Set(v, "speed", 10f);
-		Scene.Set(v, "speedRot", 50f);
-		return v;
-	}
-
 	[Fact]
 	public void ClothesRaiseStatsLessenHitsAndBreak()
 	{
@@ -64,13 +46,14 @@ public class PlayerTests
 		bench.button.triggers[0].callback.Invoke(null);
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(gc.craftwindow.activeSelf);
-		Assert.Equal(new[] { "Chest", "Wall" }, cw.shown.ConvertAll(r => r.name));
+		Assert.Equal(new[] { "Chest", "Wall", "Hammer", "Axe", "Bow", "Arrow" }, cw.shown.ConvertAll(r => r.name));
 		var rows = cw.container.GetComponentsInChildren<IngredientItem>();
-		Assert.Equal(3, rows.Length);
+		Assert.Equal(9, rows.Length);
 		Assert.All(rows, r => Assert.Equal(Color.red, r.bgrImage.color));
-		bag.AddItem(ItemType.Wood, 5);
-		bag.AddItem(ItemType.Stone, 4);
-		Scene.Obj("Anvil", null, Pl.position).AddComponent<CraftingObject>().currentType = ItemType.Hammer;
+		bag.AddItem(ItemType.Wood, 7);
+		bag.AddItem(ItemType.Stone, 5);
+		cw.Craft(2); // the Hammer that the Chest needs
+		Engine.Run(2.5f);
 		cw.Show();
 		Engine.Step();
 		Assert.All(cw.container.GetComponentsInChildren<IngredientItem>(), r => Assert.Equal(Color.green, r.bgrImage.color));
@@ -150,8 +133,9 @@ public class PlayerTests
 	public void CarBoardsDrivesAndLocksOutAfterExit()
 	{
 		TestScene.Load();
-		var car = Ride<VehicleCar>(true);
+		var car = Object.FindObjectOfType<VehicleCar>();
 		var btn = GameObject.Find("ButtonExitFromVehicle").transform;
+		Assert.True(Vector3.Distance(Scene.Start, car.transform.position) < 30);
 		Pl.position = car.transform.position;
 		Engine.Step();
 		Assert.True(car.inCar);
@@ -162,7 +146,7 @@ public class PlayerTests
 		Assert.True(car.transform.position.z > z + 1);
 		Assert.True(Vector3.Distance(car.playerPlace.position, Pl.position) < 0.01f);
 		CrossPlatformInputManager.SetAxis("Vertical", 0);
-		car.SetInCarFalse();
+		TestScene.Press(btn.gameObject);
 		Assert.Equal(Vector3.zero, btn.localScale);
 		for (int i = 0; i < 2; i++)
 		{
@@ -179,7 +163,8 @@ public class PlayerTests
 	public void AirplaneThrottlesYawsAndExitsWithController()
 	{
 		TestScene.Load();
-		var plane = Ride<VehicleAirplane>(false);
+		var plane = Object.FindObjectOfType<VehicleAirplane>();
+		plane.transform.position += Vector3.up * 10; // off the ground
 		Pl.position = plane.transform.position;
 		Engine.Step();
 		Assert.True(plane.inAirplane);
@@ -190,7 +175,8 @@ public class PlayerTests
 		Engine.Run(1);
 		Assert.True(plane.transform.position.y > y + 0.01f);
 		Assert.InRange(plane.transform.eulerAngles.y, 20, 60);
-		plane.SetInCarFalse();
+		TestScene.Press(GameObject.Find("ButtonExitFromVehicle"));
+		Assert.False(plane.inAirplane);
 		Assert.True(Pl.GetComponent<CharacterController>().enabled);
 		Assert.True(Pl.GetComponent<Rigidbody>().useGravity);
 	}
@@ -199,43 +185,46 @@ public class PlayerTests
 	public void LadderCarriesPlayerWithGravityOff()
 	{
 		TestScene.Load();
-		var p = Pl.position;
+		var ladder = Object.FindObjectOfType<Ladder>();
 		var rb = Pl.GetComponent<Rigidbody>();
-		var ladder = Scene.Obj("Ladder").AddComponent<Ladder>();
-		ladder.travelTime = 2;
-		ladder.downPoint = Scene.Obj("Down", null, p).transform;
-		ladder.upPoint = Scene.Obj("Up", null, p + Vector3.up * 10).transform;
-		ladder.StartTravel(false);
+		float down = ladder.downPoint.position.y, up = ladder.upPoint.position.y;
+		Pl.position = ladder.downPoint.position;
+		Engine.Step();
+		TestScene.Press("ButtonTap");
 		Assert.False(rb.useGravity);
 		Engine.Run(1);
-		Assert.InRange(Pl.position.y, p.y + 4, p.y + 6);
+		Assert.InRange(Pl.position.y, (down + up) / 2 - 1, (down + up) / 2 + 1);
 		Engine.Run(1.1f);
-		Assert.Equal(p.y + 10, Pl.position.y, 3);
+		Assert.Equal(up, Pl.position.y, 3);
 		Assert.True(rb.useGravity);
+		TestScene.Press("ButtonTap");
+		Engine.Run(2.1f);
+		Assert.Equal(down, Pl.position.y, 3);
 	}
 
 	[Fact]
 	public void ZonesActWhileThePlayerIsInside()
 	{
 		TestScene.Load();
-		var pc = GameController.Instance.playerController;
+		var gc = GameController.Instance;
+		var pc = gc.playerController;
 		var pd = pc.playerData;
-		var zone = Scene.Obj("Zone", null, Pl.position + Vector3.right * 20);
-		Scene.Box(zone, Vector3.one * 4, true);
-		zone.AddComponent<CampfireZone>();
-		zone.AddComponent<WarmChanger>().warmValue = 2;
-		zone.AddComponent<WaterSwimBarrier>();
 		pd.warmCurrent = 50;
-		Engine.Step();
-		Pl.position = zone.transform.position;
+		// A campfire in the player's tile: no tile moves while the player is at it.
+		Pl.position = WorldController.Instance.parts.Find(p => p.dx == 0 && p.dy == 0).GetComponentInChildren<CampfireZone>().transform.position;
 		Engine.Run(1);
 		Assert.True(pd.nearFire);
+		Assert.Equal(52f, pd.warmCurrent, 1);
+		TestScene.Press("ButtonTap");
+		Assert.Equal(new[] { "Torch" }, gc.craftwindow.GetComponent<CraftWindow>().shown.ConvertAll(r => r.name));
+		gc.SetPause(false);
+		Pl.position = Object.FindObjectOfType<WaterSwimBarrier>().transform.position;
+		Engine.Run(1);
+		Assert.False(pd.nearFire);
 		Assert.Equal(52f, pd.warmCurrent, 1);
 		Assert.Equal(0.2f, pc.fps.m_SwimSpeed, 3);
 		Pl.position += Vector3.right * 10;
 		Engine.Run(1);
-		Assert.False(pd.nearFire);
-		Assert.Equal(52f, pd.warmCurrent, 1);
 		Assert.Equal(4f, pc.fps.m_SwimSpeed, 3);
 	}
 }

@@ -63,6 +63,7 @@ public class ShipsTests
 		float d = Vector3.Distance(root.transform.position, Me.transform.position);
 		Assert.InRange(d, 283, 346);
 		Assert.False(ship.isPlayerShip);
+		Assert.StartsWith("Ship " + ship.size + "(", ship.name);
 		Assert.False(ship.GetComponentsInChildren<Cannon>(true)[0].gameObject.activeSelf);
 		Assert.True(ship.enemyCannons[0].activeSelf);
 		Assert.Same(Me.transform, root.GetComponent<AIPath>().target);
@@ -96,7 +97,7 @@ public class ShipsTests
 		Assert.Equal(e.healthMax - 10, e.healthCurrent);
 		Assert.False(InventoryBackpack.Instance.HaveItem(ItemType.Cannonball));
 		Engine.Step();
-		Assert.Equal(-0.3f, e.meshRenderer.transform.localPosition.y, 3);
+		Assert.Equal(-30 / e.healthMax, e.meshRenderer.transform.localPosition.y, 3);
 		G.weaponController.Attack();
 		Assert.Equal(e.healthMax - 10, e.healthCurrent);
 		Me.cannonballs.TryGetItem();

@@ -47,6 +47,14 @@ public class WorldTests
 		var moved = Tiles();
 		Restart(3);
 		Assert.Equal(moved, Tiles());
+
+		// Sailing: the world moves with the player aboard (its CharacterController is off).
+		Engine.Run(2);
+		var boat = ShipsController.Instance.playerShip.GetComponent<VehicleBoat>();
+		boat.Enter();
+		boat.transform.position += new Vector3(0, 0, -210);
+		Engine.Run(0.1f);
+		Assert.All(W.parts, p => Assert.Equal(new Vector3(p.dx * 400, 0, -400 + p.dy * 400), p.transform.position));
 	}
 
 	[Fact]
