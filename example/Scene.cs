@@ -469,7 +469,7 @@ public static class Scene
 		birds.maxTime = 20;
 		birds.distance = 60;
 		// BotController's border: leaving the botBorder over the island starts a bot's stray count, and
-		// Water-layer strips along its shores turn it round. Both stand above the ground, on what walks on it.
+		// Water-layer strips along its shores turn it round. Both clear the island's ground, at a walker's height.
 		var border = Obj("BotBorder", go.transform, Vector3.up * 2);
 		border.tag = "botBorder";
 		Box(border, new Vector3(40, 3, 40), true);
