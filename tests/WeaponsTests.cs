@@ -45,6 +45,10 @@ public class WeaponsTests
 		wc.Attack();
 		wc.Attack();
 		Assert.Equal(4 * rolled, bag.GetItemCount(ItemType.Wood));
+		var rock = Object.Instantiate(WorldController.Instance.resources[1].prefab, Ahead(9), Quaternion.identity).GetComponent<TreeController>();
+		Engine.Step();
+		rock.ChangeHealth(-100);
+		Assert.Equal(1, skills[(int)Skills.Mining]); // the scene's rock is mined
 	}
 
 	[Fact]
