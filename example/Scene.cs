@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -251,11 +252,6 @@ public static class Scene
 		Obj("Arrow", bow.arrowPrefab.transform).AddComponent<Arrow>().damage = 20;
 
 		Press(gc.ButtonAttack, EventTriggerType.PointerDown, wc.Attack);
-		foreach (var w in wc.weapons)
-		{
-			var type = w.itemType;
-			Button("ButtonEquip " + type, gc.inventorywindow.transform, () => gc.Equip(type));
-		}
 
 		// The scene's managers
 		var systems = Obj("Systems");
@@ -272,11 +268,8 @@ public static class Scene
 			new ClothesStats { type = ItemType.Hat, itemName = "Hat", sprite = new Sprite(), slot = Slot.head, DurabilityMax = 1, warmResistance = 0.8f, coldResistance = 0.5f, damageResistance = 0.1f, AddHealth = 10, AddWarm = 5 },
 			new ClothesStats { type = ItemType.Shirt, itemName = "Shirt", sprite = new Sprite(), slot = Slot.body, DurabilityMax = 1, warmResistance = 0.9f, coldResistance = 0.8f, damageResistance = 0.2f, AddHealth = 20, AddEnergy = 10, BagSlotAdd = 2 },
 		};
-		foreach (var c in items.clothes)
-		{
-			var type = c.type;
+		foreach (var type in wc.weapons.Select(w => w.itemType).Concat(items.clothes.Select(c => c.type)))
 			Button("ButtonEquip " + type, gc.inventorywindow.transform, () => gc.Equip(type));
-		}
 		Button("ButtonPlace Chest", gc.inventorywindow.transform, () => gc.PlaceBuilding(ItemType.Chest));
 		Button("ButtonPlace Wall", gc.inventorywindow.transform, () => gc.PlaceBuilding(ItemType.Wall));
 		systems.AddComponent<InventoryBackpack>();

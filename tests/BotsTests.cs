@@ -22,6 +22,10 @@ public class BotsTests
 		return prefab;
 	}
 
+	// A spawn point's serialized lists, as the scene sets them.
+	static System.Collections.IList Lists(BotSpawnPoint sp) =>
+		(System.Collections.IList)typeof(BotSpawnPoint).GetField("botLists", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sp);
+
 	static BotController Bot(Vector3 at, BotAggressiveness b = BotAggressiveness.Aggressive, float speed = 1)
 	{
 		return Object.Instantiate(Prefab(b, speed), at, Quaternion.identity).GetComponent<BotController>();
@@ -131,7 +135,7 @@ public class BotsTests
 		Engine.Run(30);
 		Assert.Empty(sp.currentBots);
 		p.level = 1;
-		var list = ((System.Collections.IList)typeof(BotSpawnPoint).GetField("botLists", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sp))[0];
+		var list = Lists(sp)[0];
 		Scene.Set(list, "randomInstancePercent", 0); // the chance never comes up
 		Engine.Run(30);
 		Assert.Empty(sp.currentBots);
@@ -153,7 +157,7 @@ public class BotsTests
 	{
 		Load();
 		var sp = Scene.SpawnPoint("Point", null, Q + new Vector3(0, 0, 100), DayTime.Day, Prefab(BotAggressiveness.Calm, 0));
-		var lists = (System.Collections.IList)typeof(BotSpawnPoint).GetField("botLists", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sp);
+		var lists = Lists(sp);
 		var low = System.Activator.CreateInstance(lists[0].GetType(), true);
 		Scene.Set(low, "bots", System.Activator.CreateInstance(lists[0].GetType().GetField("bots").FieldType));
 		Scene.Set(low, "maxPlayerLevel", 0);
