@@ -198,10 +198,11 @@ public static class Scene
 			new CraftingRecipe { name = "Bow", recList = RecipeList.Workbench, result = ItemType.Bow, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 3 } }, needItems = new ItemType[0] },
 			new CraftingRecipe { name = "Arrow", recList = RecipeList.Workbench, result = ItemType.Arrow, resultCount = 5, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 1 } }, needItems = new ItemType[0], craftTime = 1 },
 		};
+		cw.craftButtons = new GameObject[cw.recipes.Length];
 		for (int i = 0; i < cw.recipes.Length; i++)
 		{
 			int index = i;
-			Button("ButtonCraft " + i, cw.transform, () => cw.Craft(index));
+			cw.craftButtons[i] = Button("ButtonCraft " + i, cw.transform, () => cw.Craft(index));
 		}
 		gc.craftwindow.SetActive(false);
 
@@ -486,19 +487,25 @@ public static class Scene
 		birds.minTime = 5;
 		birds.maxTime = 20;
 		birds.distance = 60;
-		// BotController's border: leaving the botBorder over the island starts a bot's stray count, and
-		// Water-layer strips along its shores turn it round. Both clear the island's ground, at a walker's height.
-		var border = Obj("BotBorder", go.transform, Vector3.up * 2);
+		BotBorder(go.transform, 40, 40, 2);
+		return go;
+	}
+
+	// BotController's border: leaving the botBorder over an island or a deck starts a bot's stray count, and
+	// Water-layer strips just inside its edges turn it round. Both stand at a walker's height (y).
+	static void BotBorder(Transform parent, float width, float length, float y)
+	{
+		var border = Obj("BotBorder", parent, Vector3.up * y);
 		border.tag = "botBorder";
-		Box(border, new Vector3(40, 3, 40), true);
+		border.layer = LayerMask.NameToLayer("IslandBotShipBorder");
+		Box(border, new Vector3(width, 3, length), true);
 		for (int i = 0; i < 4; i++)
 		{
-			var shore = Obj("Shore", go.transform, Quaternion.Euler(0, i * 90, 0) * new Vector3(0, 2, 22));
-			shore.transform.localRotation = Quaternion.Euler(0, i * 90, 0);
-			shore.layer = LayerMask.NameToLayer("Water");
-			Box(shore, new Vector3(41, 3, 2), true);
+			float side = i % 2 == 0 ? 1 : -1;
+			var edge = Obj("Edge", parent, i < 2 ? new Vector3(side * (width / 2 - 1), y, 0) : new Vector3(0, y, side * (length / 2 - 1)));
+			edge.layer = LayerMask.NameToLayer("Water");
+			Box(edge, i < 2 ? new Vector3(2, 3, length) : new Vector3(width, 3, 2), true);
 		}
-		return go;
 	}
 
 	// A BotSpawnPoint's lists are private and serialized: the scene file sets them, here reflection does.
@@ -599,6 +606,7 @@ public static class Scene
 		var area = bench.AddComponent<CraftArea>();
 		area.recList = RecipeList.Workbench;
 		TapZone(bench, new Vector3(4, 4, 4), area.Activate);
+		BotBorder(go.transform, 6 * k, 16 * k, 3);
 		return go;
 	}
 
@@ -623,7 +631,7 @@ public static class Scene
 	{
 		var s = Obj(name, parent, new Vector3(x, 3, 5)).AddComponent<Storage>();
 		s.item = item;
-		TapZone(s.gameObject, new Vector3(1.2f, 4, 1.2f), s.TryGetItem);
+		TapZone(s.gameObject, new Vector3(0.8f, 4, 1.2f), s.TryGetItem); // 1.2 apart: the player (1.0) stands in one at a time
 		return s;
 	}
 

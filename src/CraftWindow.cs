@@ -12,6 +12,8 @@ public class CraftWindow : MonoBehaviour
     public GameObject ingredientPrefab;
     public Transform container;
     public CooldownController cooldown;
+    [Tooltip("ButtonCraft i crafts the i-th shown recipe; only as many as are shown stay on")]
+    public GameObject[] craftButtons;
 
     [Header("Runtime")]
     public List<CraftingRecipe> shown = new List<CraftingRecipe>();
@@ -58,6 +60,10 @@ public class CraftWindow : MonoBehaviour
             }
             shown.Add(recipe);
             rows.Add(list);
+        }
+        for (int i = 0; i < craftButtons.Length; i++)
+        {
+            craftButtons[i].SetActive(i < shown.Count);
         }
     }
 

@@ -38,6 +38,8 @@ public class Vehicle : MonoBehaviour
 
 		player.rotation = Quaternion.Euler(player.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, player.rotation.eulerAngles.z);
 		player.position = inVehiclePosition.position;
+		// The controller is switched off inside the helm's zone, which then never hears the player leave.
+		enterButton.SetActive(false);
 	}
 	
 	public virtual void	Exit()
@@ -51,6 +53,7 @@ public class Vehicle : MonoBehaviour
 
 		// The player keeps the vehicle's heading on exit.
 		player.rotation = Quaternion.Euler(player.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, player.rotation.eulerAngles.z);
+		enterButton.SetActive(true);
 		player.position = outVehiclePosition.position;	}
 	
 	public virtual void			SetPlayerTransform()

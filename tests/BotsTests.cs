@@ -98,7 +98,7 @@ public class BotsTests
 		var bot = Bot(Q + new Vector3(-30, 0, 30), BotAggressiveness.Calm);
 		Engine.Step();
 		float yaw = bot.transform.eulerAngles.y;
-		Object.Instantiate(WorldController.Instance.islands[0], bot.transform.position - new Vector3(0, 1, 22), Quaternion.identity); // its shore at the bot
+		Object.Instantiate(WorldController.Instance.islands[0], bot.transform.position - new Vector3(0, 1, 19), Quaternion.identity); // its shore at the bot
 		Engine.Step();
 		Assert.InRange((bot.transform.eulerAngles.y - yaw + 360) % 360, 179.5f, 180.5f);
 	}

@@ -129,6 +129,11 @@ public class PlayerTests
 		Assert.True(boat.enterTheShipTrigger.activeSelf);
 		TestScene.Press("ButtonExitFromVehicle");
 		Assert.Equal(new[] { true, true, false, true, true, true }, new[] { gc.jumpButton.activeSelf, gc.ButtonAttack.activeSelf, gc.exitVehicleButton.activeSelf, wc.handAnimator.gameObject.activeSelf, wc.gunWeaponContainer.activeSelf, rb.isKinematic });
+		// The helm's zone lets go of ButtonTap: a tap at a storage gives its item and no helm.
+		Pl.position = boat.GetComponent<Ship>().rum.transform.position;
+		Engine.Step();
+		TestScene.Press("ButtonTap");
+		Assert.True(InventoryBackpack.Instance.HaveItem(ItemType.Rum) && !boat.inVehicle);
 		Pl.position = boat.enterTheShipTrigger.transform.position;
 		Engine.Step();
 		TestScene.Press("ButtonTap");
@@ -229,6 +234,7 @@ public class PlayerTests
 		Assert.Equal(52f, pd.warmCurrent, 1);
 		TestScene.Press("ButtonTap");
 		Assert.Equal(new[] { "Torch" }, gc.craftwindow.GetComponent<CraftWindow>().shown.ConvertAll(r => r.name));
+		Assert.Equal(new[] { "ButtonCraft 0" }, System.Array.ConvertAll(gc.craftwindow.GetComponentsInChildren<UnityEngine.EventSystems.EventTrigger>(), b => b.name));
 		gc.SetPause(false);
 		Pl.position = Object.FindObjectOfType<WaterSwimBarrier>().transform.position;
 		Engine.Run(1);

@@ -51,6 +51,9 @@ public class ShipsTests
 		Assert.All(Me.crew, b => Assert.True(b.isFriendly));
 		Assert.Equal(Me.GetComponent<VehicleBoat>().outVehiclePosition.position, G.pltr.position);
 		Assert.False(Me.enemyCannons[0].activeSelf);
+		Engine.Run(20); // the crew turns at the rail of the deck (12 by 32)
+		var deck = Me.crew.Select(b => Me.transform.InverseTransformPoint(b.transform.position));
+		Assert.All(deck, p => Assert.True(Mathf.Abs(p.x) < 6 && Mathf.Abs(p.z) < 16, p.ToString()));
 	}
 
 	[Fact]
@@ -83,6 +86,15 @@ public class ShipsTests
 		TestScene.Load();
 		var e = Enemy(1, new Vector3(-60, 0, 0));
 		var root = S.ships[0];
+		// Walking along the storages, from halfway between two: each shows ButtonTap.
+		foreach (var s in new[] { Me.rum, Me.cannonballs, Me.powder, Me.arsenal })
+		{
+			G.pltr.position = s.transform.position - Me.transform.right;
+			Engine.Step();
+			G.pltr.position = s.transform.position;
+			Engine.Step();
+			Assert.True(s.GetComponent<ButtonTrigger>().button.gameObject.activeSelf, s.name);
+		}
 		G.pltr.position = Me.cannonballs.transform.position;
 		Engine.Step();
 		TestScene.Press("ButtonTap");
