@@ -13,4 +13,10 @@ public class BoardingTrigger : MonoBehaviour
             GetComponentInParent<EnemyShip>().Reach(ship);
         }
     }
+
+    // A ship that waits inside the trigger (while another boarding is under way) is tried again.
+    void OnTriggerStay(Collider col)
+    {
+        OnTriggerEnter(col);
+    }
 }

@@ -163,6 +163,9 @@ public class ShipsTests
 		Enemy(2, new Vector3(-10, 0, 0));
 		Engine.Step();
 		Assert.NotEmpty(e2.crew);
+		Kill(Me.assaultTeam.ToArray()); // the waiting ship boards once the first boarding is over
+		Assert.True(Me.isBoarding);
+		Assert.Empty(e2.crew);
 	}
 
 	[Fact]
