@@ -240,7 +240,7 @@ public class BotController : MonoBehaviour {
 								}
 							} else if (state == 2) {
 								ChangeState (BotState.Run);
-							} else if (state == 3) {
+							} else if (state == 3 && Type != BotType.Fish) {
 								ChangeState (BotState.Walk);
 							}
 						}

@@ -56,6 +56,7 @@ public class BuildSaver : MonoBehaviour
         builds[currentNum].b = tr.rotation.eulerAngles.y;
         builds[currentNum].c = tr.rotation.eulerAngles.z;
         builds[currentNum].G_O = tr.gameObject;
+        builds[currentNum].lootM = null;
 
         if (tr.GetComponent<LootItem>())
         {

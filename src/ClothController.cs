@@ -95,9 +95,9 @@ public class ClothController : MonoBehaviour
                     0, -c.Stats.BagSlotAdd);
                 LootJournal.Instance.AddText(c.Stats.itemName + " is broken", ItemsSetup.Instance.GetItemSprite(c.Stats.type));
                 RemoveCloth(c.Stats);
-                // The shared Cloth instance is reset to 1, not to DurabilityMax, so the item is
-                // whole again the next time it is worn.
-                c.Durability = 1;
+                // The shared Cloth instance is reset to DurabilityMax, so the item is whole again the
+                // next time it is worn.
+                c.Durability = c.Stats.DurabilityMax;
             }
         }
         UpdateArmor();

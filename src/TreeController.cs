@@ -54,14 +54,14 @@ public class TreeController : MonoBehaviour
         {
             SkillController.Instance.AddStep(skill, 1);
         }
-        // Moves the object off to x = -100 right away, so it is gone from the scene while
-        // destruction waits for the delayed coroutine.
-        transform.position = new Vector3(-100, 0, 0);
         TakeLoot();
         GameController.Instance.playerData.scores += money;
         GameController.Instance.playerData.PlayerXPAdd(experience);
         if (!isNonDestroyed)
         {
+            // Moves the object off to x = -100 right away, so it is gone from the scene while
+            // destruction waits for the delayed coroutine.
+            transform.position = new Vector3(-100, 0, 0);
             BuildSaver.Instance.ClearBuild(gameObject);
             StartCoroutine(DelayedDestroy());
         }

@@ -15,13 +15,16 @@ public class WeaponFlash : MonoBehaviour
     private bool isShow;
 	
     /// <summary>
-    /// Stores the light's set intensity, then hides the light and the tint, so nothing shows until
-    /// Show is called.
+    /// Stores the light's set intensity on the first enable, then hides the light and the tint, so
+    /// nothing shows until Show is called.
     /// </summary>
     void OnEnable ()
     {
-        lightObject = GetComponent<Light>();
-        lightInvensity = lightObject.intensity;
+        if (lightObject == null)
+        {
+            lightObject = GetComponent<Light>();
+            lightInvensity = lightObject.intensity;
+        }
         lightObject.intensity = 0f;
 
         material = GetComponent<MeshRenderer>().material;

@@ -40,7 +40,7 @@ public class WeaponsTests
 		wc.Attack();
 		Assert.Equal(2 * rolled, bag.GetItemCount(ItemType.Wood));
 		Assert.Equal((money + 1, xp + 5, 50, 10f), (pd.scores, pd.xp, skills[(int)Skills.Lumbering], tree.treeHealth));
-		tree.transform.position = Ahead(2, -1);
+		Assert.Equal(Ahead(2, -1), tree.transform.position); // a refilled resource stays to be chopped again
 		Engine.Step();
 		wc.Attack();
 		wc.Attack();
