@@ -169,7 +169,7 @@ public static class Scene
 		gc.shipMaterials = Nine(i => new Material(((ShipType)(i % 3)) + " " + ((ShipSize)(i / 3))));
 
 		gc.royalBots = new[] { BotPrefab("Royal sailor", BotType.Human, BotAggressiveness.Aggressive, 30, 4) };
-		gc.ritateBots = new[] { BotPrefab("Pirate", BotType.Human, BotAggressiveness.Aggressive, 30, 5) };
+		gc.pirateBots = new[] { BotPrefab("Pirate", BotType.Human, BotAggressiveness.Aggressive, 30, 5) };
 		gc.deadBots = new[] { BotPrefab("Dead sailor", BotType.Human, BotAggressiveness.Aggressive, 40, 5) };
 		gc.ships = new[] { ShipPrefab(0), ShipPrefab(1), ShipPrefab(2) };
 		gc.enemyShips = new[] { EnemyShipPrefab(0), EnemyShipPrefab(1), EnemyShipPrefab(2) };
@@ -302,7 +302,7 @@ public static class Scene
 		var boar = BotPrefab("Boar", BotType.Animal, BotAggressiveness.Aggressive, 20, 3);
 		var deer = BotPrefab("Deer", BotType.Animal, BotAggressiveness.Weak, 15, 1);
 		world.islands = new[] {
-			IslandPrefab("Island 0", gc.ritateBots[0], new Loot { item = ItemType.Pistol }, new Loot { item = ItemType.Knife }, new Loot { item = ItemType.Hat }),
+			IslandPrefab("Island 0", gc.pirateBots[0], new Loot { item = ItemType.Pistol }, new Loot { item = ItemType.Knife }, new Loot { item = ItemType.Hat }),
 			IslandPrefab("Island 1", gc.deadBots[0], new Loot { item = ItemType.DoublePistol }, new Loot { item = ItemType.FishingRod }, new Loot { item = ItemType.Shirt }),
 		};
 		// Wildlife lives off the islands: every bot spawned under an island is one of its guards.

@@ -63,7 +63,7 @@ public class GameController : MonoBehaviour
 
     [Header("Prefabs")]
     public GameObject[] royalBots;
-    public GameObject[] ritateBots;
+    public GameObject[] pirateBots;
     public GameObject[] deadBots;
     public GameObject[] enemyShips;
     public GameObject[] ships;

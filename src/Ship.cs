@@ -468,7 +468,7 @@ public class Ship : MonoBehaviour, BotInformer
             case ShipType.Royal:
                 return GameController.Instance.royalBots;
             case ShipType.Pirate:
-                return GameController.Instance.ritateBots;
+                return GameController.Instance.pirateBots;
             case ShipType.Dead:
                 return GameController.Instance.deadBots;
         }
