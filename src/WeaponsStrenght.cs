@@ -5,7 +5,7 @@ public class WeaponsStrenght : MonoBehaviour
     private static WeaponsStrenght _instance;
     public WeaponController WC;
     public ScreenItem screenItem;
-    bool flag = false;
+    bool isBreaking = false;
     float t = 0f;
     ItemType itcurrent;
 
@@ -19,7 +19,7 @@ public class WeaponsStrenght : MonoBehaviour
     {
         get
         {
-            if (_instance == null && _instance == null)
+            if (_instance == null)
                 _instance = GameObject.FindObjectOfType<WeaponsStrenght>();
             return _instance;
         }
@@ -37,7 +37,7 @@ public class WeaponsStrenght : MonoBehaviour
     /// </summary>
     public void Breaking(float damage)
     {
-        if (flag == false)
+        if (isBreaking == false)
         {
             if (GameController.Instance.weaponController.currentWeaponType != ItemType.Fists)
             {
@@ -48,7 +48,7 @@ public class WeaponsStrenght : MonoBehaviour
                 {
                     current.isEnchanted = false;
                     itcurrent = current.itemType;
-                    flag = true;
+                    isBreaking = true;
                     t = 1f;
                 }
             }
@@ -71,13 +71,13 @@ public class WeaponsStrenght : MonoBehaviour
             GameController.Instance.Equip(ItemType.Fists);
         GameController.Instance.ConsumeItem(it);
         LootJournal.Instance.AddText(it.ToString() + " is broken", ItemsSetup.Instance.GetItemSprite(it));
-        flag = false;
+        isBreaking = false;
     }
 
     public void Update()
     {
         // Counts down the second set in Breaking, then breaks the weapon that wore out.
-        if(flag == true)
+        if(isBreaking == true)
         {
             t -= Time.deltaTime;
             if (t < 0f)
