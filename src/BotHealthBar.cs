@@ -24,9 +24,8 @@ public class BotHealthBar : MonoBehaviour {
 		// Work is skipped while the bar is off screen, so the scale updates only when the bar can
 		// be seen.
 		if (barRenderer.isVisible) {
-			// The cast to float avoids integer division, so 5 of 10 gives 0.5. HealthMax must not
-			// be zero.
-			percent = (float)bot.HealthCurrent / bot.HealthMax;
+			// HealthMax must not be zero.
+			percent = bot.HealthCurrent / bot.HealthMax;
 			barIndicatorTransform.localScale = new Vector3(percent, barIndicatorTransform.localScale.y, barIndicatorTransform.localScale.z);
 			// The back part takes the remaining width, so the two parts always add up to 1.
 			barBackTransform.localScale = new Vector3(1-percent, barIndicatorTransform.localScale.y, barIndicatorTransform.localScale.z);

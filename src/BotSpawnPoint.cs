@@ -83,7 +83,7 @@ public class BotSpawnPoint : MonoBehaviour
 			// This turns weights into a running total of percentages. Weights 1 and 3 become 25
 			// and 100. Because of rounding up, the last value can go over 100. A total of zero
 			// makes every value undefined.
-			bots[i].chance = Mathf.CeilToInt((float)bots[i].chance / (float)total * 100) + sum;
+			bots[i].chance = Mathf.CeilToInt((float)bots[i].chance / total * 100) + sum;
 			sum = bots[i].chance;
 		}
 	}
@@ -187,7 +187,7 @@ public class BotSpawnPoint : MonoBehaviour
 					}
 
 					var newgameobject = Instantiate(bots [index].prefab, transform.position+Vector3.up, 
-						Quaternion.Euler (0, Random.Range (0, 359), 0)) as GameObject;
+						Quaternion.Euler (0, Random.Range (0, 359), 0));
 					var bcont = newgameobject.GetComponent<BotController>();
 					if (bcont){
 						// The water level is placed 2 units below the water object's surface.

@@ -32,9 +32,7 @@ public class Bow : Weapon
             charged = false;
         }
 
-        bool success = false;
-
-        return !success;
+        return true;
     }
 
     protected override void ActionSound()
@@ -55,7 +53,7 @@ public class Bow : Weapon
         
         if (charged == false)
         {
-            arrowObject = Instantiate(arrowPrefab, arrowPlace.position, arrowPlace.rotation) as GameObject;
+            arrowObject = Instantiate(arrowPrefab, arrowPlace.position, arrowPlace.rotation);
             arrowObject.transform.parent = arrowPlace;
             arrowObject.transform.localPosition = Vector3.zero;
             arrowObject.transform.localRotation = Quaternion.identity;

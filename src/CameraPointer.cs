@@ -31,10 +31,9 @@ public class CameraPointer : MonoBehaviour {
 
 	void Update () 
 	{
-		var N = new Vector3();
-		N = pointer.transform.rotation.eulerAngles;
-		N.y -=playerCamera.rotation.eulerAngles.y;
-		N.x =90;
-		transform.rotation = Quaternion.Euler(N);
+		var angles = pointer.transform.rotation.eulerAngles;
+		angles.y -=playerCamera.rotation.eulerAngles.y;
+		angles.x =90;
+		transform.rotation = Quaternion.Euler(angles);
 	}
 }

@@ -22,9 +22,7 @@ public class FishingRod : Weapon
             charged = false;
         }
 
-        bool success = false;
-
-        return !success;
+        return true;
     }
 
     /// <summary>
