@@ -329,12 +329,12 @@ public class BotController : MonoBehaviour {
 			findNewEnemyTimer = 0;
 
 			List<Transform> enemies = new List<Transform>();
-			var ab= FindObjectsOfType<BotController>();
-			for (int i = 0; i < ab.Length; i++) {
+			var bots= FindObjectsOfType<BotController>();
+			for (int i = 0; i < bots.Length; i++) {
 				// Only living bots on the opposite side count as enemies. Hostile bots also count
 				// the player.
-				if (ab[i].isFriendly != isFriendly && ab[i].isAlive){
-					enemies.Add(ab[i].transform);
+				if (bots[i].isFriendly != isFriendly && bots[i].isAlive){
+					enemies.Add(bots[i].transform);
 				}
 			}
 			if (!isFriendly){

@@ -47,10 +47,7 @@ public class IngredientItem : MonoBehaviour {
 	public	void SetIcon(Sprite sprite) {
 		icon.sprite = sprite;
 	}
-	/// <summary>
-	/// Returns the display name; it does not set anything.
-	/// </summary>
-	public	string SetName(ItemType type) {
+	public	string GetName(ItemType type) {
 		var stats = ItemsSetup.Instance.GetStats(type);
 
 		return stats.itemName;
@@ -111,14 +108,14 @@ public class IngredientItem : MonoBehaviour {
 		Type = ingr.type;
 		SetIngredient (ingr);
 		SetIcon (ingr.type);
-		Recname = SetName (ingr.type);
+		Recname = GetName (ingr.type);
 		UpdateCount ();
 		lineImage.enabled = false;
 	}
 	public void Set (ItemType ingr) {
 		Type = ingr;
 		SetIcon (ingr);
-		Recname = SetName (ingr);
+		Recname = GetName (ingr);
 		lineImage.enabled = true;
 		UpdateContains ();
 	}

@@ -242,20 +242,19 @@ public class Ship : MonoBehaviour, BotInformer
         }
 
         Transform playert = GameController.Instance.pltr;
-        // Icons are tinted by side relative to the player: with the player as boarder this crew
-        // shows the first colour and the assault team the second, and the other way round
-        // otherwise.
-        Color frd = new Color(0.8392157f, 0.1607843f, 0.1607843f);
-        Color enm = new Color(0.4862745f, 1f, 0.4862745f);
+        // Icons are tinted by side relative to the player: red for the player's enemies and green
+        // for the player's allies.
+        Color enemyColor = new Color(0.8392157f, 0.1607843f, 0.1607843f);
+        Color allyColor = new Color(0.4862745f, 1f, 0.4862745f);
         foreach (BotController bc in this.crew)
         {
-            bc.icon.color = isFriend ? frd : enm;
+            bc.icon.color = isFriend ? enemyColor : allyColor;
             bc.canvas.SetActive(true);
             bc.canvas.GetComponent<AutoRotate>().target = playert;
         }
         foreach (BotController bc in this.assaultTeam)
         {
-            bc.icon.color = isFriend ? enm : frd;
+            bc.icon.color = isFriend ? allyColor : enemyColor;
             bc.canvas.SetActive(true);
             bc.canvas.GetComponent<AutoRotate>().target = playert;
         }
@@ -414,10 +413,9 @@ public class Ship : MonoBehaviour, BotInformer
         this.enemyHealthBar.SetMin(0);
         this.healthCurrent = healthMax;
 
-        AutoRotate[] auamto = this.GetComponentsInChildren<AutoRotate>();
-        Transform pltrr = GameController.Instance.pltr;
-        foreach (AutoRotate ar in auamto)
-            ar.target = pltrr;
+        AutoRotate[] rotators = this.GetComponentsInChildren<AutoRotate>();
+        foreach (AutoRotate ar in rotators)
+            ar.target = GameController.Instance.pltr;
 
         // Assigning the property to itself reruns its setter, applying the enemy-ship hiding after
         // type and crew-independent setup.

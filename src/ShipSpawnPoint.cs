@@ -20,12 +20,12 @@ public class ShipSpawnPoint : MonoBehaviour {
     /// </summary>
     public GameObject Spawn(int level)
     {
-        ShipSize level2 = (ShipSize)level;
+        ShipSize size = (ShipSize)level;
         ShipType type = (ShipType)Random.Range(0, 3);
-        int ship_level = (int)type + (int)level2 * 3;
+        int ship_level = (int)type + (int)size * 3;
 
-        GameObject enemy_root = Instantiate(GameController.Instance.enemyShips[(int)level2]);
-        GameObject enemyship = Instantiate(GameController.Instance.ships[(int)level2]);
+        GameObject enemy_root = Instantiate(GameController.Instance.enemyShips[(int)size]);
+        GameObject enemyship = Instantiate(GameController.Instance.ships[(int)size]);
 
         enemy_root.transform.position = transform.position;
         enemy_root.transform.rotation = Quaternion.Euler(new Vector3(0, Random.Range(0f, 360f), 0));

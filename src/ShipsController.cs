@@ -103,7 +103,7 @@ public class ShipsController : MonoBehaviour
             return;
         var dist = float.MaxValue;
         var pos = playerShip.transform.position;
-        var gt = new List<ShipSpawnPoint>();
+        var candidates = new List<ShipSpawnPoint>();
         for (int i = 0; i < points.Length; i++)
         {
             // Squared distances: points are kept only between about 283 and 346 units from the
@@ -111,13 +111,13 @@ public class ShipsController : MonoBehaviour
             dist = (points[i].transform.position - pos).sqrMagnitude;
             if (dist < 1.2e5f && dist > 8.0e4f)
             {
-                gt.Add(points[i]);
+                candidates.Add(points[i]);
             }
         }
-        if (gt.Count > 0)
+        if (candidates.Count > 0)
         {
             // The integer Range excludes its upper bound, so the argument is 0, 1 or 2.
-            var go = gt[UnityEngine.Random.Range(0, gt.Count)].Spawn(UnityEngine.Random.Range(0, 3));
+            var go = candidates[UnityEngine.Random.Range(0, candidates.Count)].Spawn(UnityEngine.Random.Range(0, 3));
             go.GetComponent<EnemyShip>().player = playerShip;
             go.GetComponent<EnemyShip>().UpdateTarget();
             ships.Add(go);
@@ -150,8 +150,8 @@ public class ShipsController : MonoBehaviour
         if (timer > time)
         {
             timer = 0;
-            int je = UnityEngine.Random.Range(0, 100);
-            if (je < 100 && ships.Count < maxShips)
+            int roll = UnityEngine.Random.Range(0, 100);
+            if (roll < 100 && ships.Count < maxShips)
             {
                 Spawn();
             }
